@@ -84,8 +84,8 @@ namespace eltaNia
 		/// skips the prompt for it.
 		/// </summary>
 		string pmPWD="0";
-		internal String DBPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\eltaNia.sdf";
-		internal String DBconnStr="Data Source = "+Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\eltaNia.sdf;SSCE:Database Password=<db-password>;SSCE:Encrypt Database=TRUE;";
+		internal String DBPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "eltaNia.sdf");
+		internal String DBconnStr="Data Source = "+Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "eltaNia.sdf")+";SSCE:Database Password=<db-password>;SSCE:Encrypt Database=TRUE;";
 
 		/// <summary>
 		/// Every entry except "全部" must match a case label in pLIST_IOreNew. Any other text falls
