@@ -22,13 +22,19 @@ static class App
 	static readonly Queue<Action<Form>> steps = new Queue<Action<Form>>();
 	static Form lastTop;
 	static Timer timer;
+	static System.Threading.Thread timerThread;
 
+	/// <summary>Queues the answers; a new batch starts a new record of Messages.</summary>
 	public static void Answer(params Action<Form>[] next)
 	{
+		if (steps.Count == 0)
+			Messages.Clear();
 		foreach (Action<Form> step in next)
 			steps.Enqueue(step);
-		if (timer == null)
+		// A Timer ticks on the thread that started it, and xunit may run each test on another.
+		if (timerThread != System.Threading.Thread.CurrentThread)
 		{
+			timerThread = System.Threading.Thread.CurrentThread;
 			timer = new Timer { Interval = 50 };
 			timer.Tick += Tick;
 			timer.Start();
@@ -69,7 +75,6 @@ static class App
 	{
 		Messages.Clear();
 		Unexpected.Clear();
-		steps.Clear();
 		if (fresh)
 		{
 			File.Delete(DB);
