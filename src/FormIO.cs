@@ -445,11 +445,14 @@ namespace eltaNia
 			this.pTBOX_AMONT.Text = IOamount.ToString();
 			
 			//重整類別選項
+			string pType2 = this.pCBOX_TYPE2.Text;
 			this.pType2ItenReflash = true;
 			// The query inside pmCMB_TYPE2reset runs only while pType2ItenReflash is true, so the
 			// flag is raised around this call and lowered after it.
 			this.pmCMB_TYPE2reset();
 			this.pType2ItenReflash = false;
+			// An edit keeps the entry's own subcategory, which the reset replaced by the first one.
+			if (this.onChangeType != 1) { this.pCBOX_TYPE2.Text = pType2; }
 
 			//重整常用說明
 			this.pInputItenReflash = true;

@@ -146,6 +146,19 @@ namespace eltaNia
 			inputPanel1.Enabled = false;
 			if (NeedREG && !RegOK)
 			{
+				Application.Idle += new EventHandler(ExitWhenBack);
+			}
+		}
+
+		/// <summary>
+		/// Ends the program once its main loop is idle again: under Mono, Application.Exit inside
+		/// this dialog's loop ends that loop only and leaves the main one running.
+		/// </summary>
+		private void ExitWhenBack(object sender, EventArgs e)
+		{
+			if (!Modal)
+			{
+				Application.Idle -= new EventHandler(ExitWhenBack);
 				Application.Exit();
 			}
 		}

@@ -20,9 +20,10 @@ static class App
 	public static readonly List<string> Messages = new List<string>();
 	public static readonly List<string> Unexpected = new List<string>();
 	static readonly Queue<Action<Form>> steps = new Queue<Action<Form>>();
+	static readonly HashSet<Form> running = new HashSet<Form>();
+	static readonly List<Exception> Failures = new List<Exception>();
 	static Form lastTop;
 	static Timer timer;
-	static System.Threading.Thread timerThread;
 
 	/// <summary>Queues the answers; a new batch starts a new record of Messages.</summary>
 	public static void Answer(params Action<Form>[] next)
@@ -31,20 +32,21 @@ static class App
 			Messages.Clear();
 		foreach (Action<Form> step in next)
 			steps.Enqueue(step);
-		// A Timer ticks on the thread that started it, and xunit may run each test on another.
-		if (timerThread != System.Threading.Thread.CurrentThread)
-		{
-			timerThread = System.Threading.Thread.CurrentThread;
-			timer = new Timer { Interval = 50 };
-			timer.Tick += Tick;
-			timer.Start();
-		}
+		if (timer == null)
+			StartTimer();
+	}
+
+	static void StartTimer()
+	{
+		timer = new Timer { Interval = 50 };
+		timer.Tick += Tick;
+		timer.Start();
 	}
 
 	static void Tick(object sender, EventArgs e)
 	{
 		Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-		if (top == null || top == lastTop)
+		if (top == null || top == lastTop || running.Contains(top))
 		{
 			lastTop = top;
 			return;
@@ -53,15 +55,28 @@ static class App
 		string text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(top) as string;
 		if (text != null)
 			Messages.Add(text);
-		if (steps.Count > 0)
-		{
-			top.BeginInvoke(steps.Dequeue(), top);
-		}
-		else
+		if (steps.Count == 0)
 		{
 			Unexpected.Add(text ?? top.Text);
 			top.BeginInvoke(new Action(top.Close));
+			return;
 		}
+		Action<Form> step = steps.Dequeue();
+		// The step runs in this tick, as a click is handled in the form's loop; a new timer
+		// answers the boxes that it opens, and the form waits for it to end.
+		timer.Stop();
+		StartTimer();
+		running.Add(top);
+		try
+		{
+			step(top);
+		}
+		catch (Exception ex)
+		{
+			Failures.Add(ex);
+		}
+		running.Remove(top);
+		lastTop = null;
 	}
 
 	/// <summary>Clicks a message box's button: "OK", "Yes" or "No".</summary>
@@ -73,10 +88,13 @@ static class App
 	/// <summary>Starts the program; fresh, on no database, answering the two first-run messages.</summary>
 	public static FormMain Start(bool fresh = true)
 	{
+		Application.DoEvents();
 		Messages.Clear();
 		Unexpected.Clear();
+		Failures.Clear();
 		if (fresh)
 		{
+			steps.Clear();
 			File.Delete(DB);
 			Answer(Click("OK"), Click("OK"));
 		}
@@ -89,12 +107,55 @@ static class App
 		return main;
 	}
 
-	/// <summary>What every test ends with: all steps taken, no box that none expected.</summary>
+	/// <summary>What every test ends with: the loop idle again, all steps taken, no box that none
+	/// expected.</summary>
 	public static void Done()
 	{
 		Application.DoEvents();
+		Application.RaiseIdle(EventArgs.Empty);
+		if (Failures.Count > 0)
+			throw new Exception("A step failed", Failures[0]);
 		Assert.Empty(steps);
 		Assert.Empty(Unexpected);
+	}
+
+	static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
+	static System.Threading.Thread ui;
+
+	/// <summary>
+	/// Runs a test on the one thread that all forms live on, as in the program; a WM_QUIT that an
+	/// ended program leaves behind stays on it, and Start drains it.
+	/// </summary>
+	public static void UI(Action body)
+	{
+		if (ui == null)
+		{
+			ui = new System.Threading.Thread(() =>
+			{
+				foreach (Action next in work.GetConsumingEnumerable())
+					next();
+			});
+			ui.IsBackground = true;
+			ui.Start();
+		}
+		Exception failure = null;
+		System.Threading.ManualResetEventSlim done = new System.Threading.ManualResetEventSlim();
+		work.Add(() =>
+		{
+			try
+			{
+				body();
+			}
+			catch (Exception ex)
+			{
+				failure = ex;
+			}
+			done.Set();
+		});
+		if (!done.Wait(TimeSpan.FromMinutes(2)))
+			throw new TimeoutException("The test did not end: a box or dialog waits for an answer.");
+		if (failure != null)
+			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
 	}
 
 	public static T Get<T>(object form, string field)
@@ -112,6 +173,15 @@ static class App
 	{
 		foreach (string button in buttons)
 			Get<Button>(form, button).PerformClick();
+	}
+
+	/// <summary>Types at the end of a text box, a keystroke (WM_CHAR) a character.</summary>
+	public static void Type(TextBox box, string text)
+	{
+		box.Focus();
+		box.SelectionStart = box.Text.Length;
+		foreach (char c in text)
+			typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { Message.Create(box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero) });
 	}
 
 	public static void Sql(string sql, params object[] values)
