@@ -137,6 +137,7 @@ namespace eltaNia
 			this.pmTxBoxEDITName.Name = "pmTxBoxEDITName";
 			this.pmTxBoxEDITName.Size = new System.Drawing.Size(166, 21);
 			this.pmTxBoxEDITName.TabIndex = 4;
+			this.pmTxBoxEDITName.TextChanged += new System.EventHandler(this.pmTxBoxEDITName_TextChanged);
 			// 
 			// label1
 			// 
@@ -459,6 +460,14 @@ namespace eltaNia
 		private void pmTxboxADD_TextChanged(object sender, EventArgs e)
 		{
 			CHK_ADD_BTN();
+		}
+
+		/// <summary>
+		/// The rename button starts disabled; like the main categories' screen, a new name enables it.
+		/// </summary>
+		private void pmTxBoxEDITName_TextChanged(object sender, EventArgs e)
+		{
+			this.pmBtnEDIT2.Enabled = this.pmTxBoxEDITName.Text.Length > 0;
 		}
 
 		private void pmBtnEDIT2_Click(object sender, EventArgs e)

@@ -121,7 +121,7 @@ namespace eltaNia
             // 
             // pCBOX_DATE
             // 
-            this.pCBOX_DATE.CustomFormat = "yyyy\'/\'MM\'/\'dd  hh\':\'mm";
+            this.pCBOX_DATE.CustomFormat = "yyyy\'/\'MM\'/\'dd  HH\':\'mm";
             this.pCBOX_DATE.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.pCBOX_DATE.Location = new System.Drawing.Point(84, 13);
             this.pCBOX_DATE.Name = "pCBOX_DATE";
