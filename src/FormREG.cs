@@ -86,7 +86,7 @@ namespace eltaNia
 			// 
 			this.pBTN_REG.Location = new System.Drawing.Point(162, 131);
 			this.pBTN_REG.Name = "pBTN_REG";
-			this.pBTN_REG.Size = new System.Drawing.Size(72, 20);
+			this.pBTN_REG.Size = new System.Drawing.Size(72, 22);
 			this.pBTN_REG.TabIndex = 3;
 			this.pBTN_REG.Text = "註   冊";
 			this.pBTN_REG.Click += new System.EventHandler(this.pBTN_REG_Click);

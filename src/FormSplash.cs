@@ -72,7 +72,7 @@ namespace eltaNia
 			// 
 			this.pBTN_OK.Location = new System.Drawing.Point(128, 105);
 			this.pBTN_OK.Name = "pBTN_OK";
-			this.pBTN_OK.Size = new System.Drawing.Size(72, 20);
+			this.pBTN_OK.Size = new System.Drawing.Size(72, 22);
 			this.pBTN_OK.TabIndex = 2;
 			this.pBTN_OK.Text = "確   定";
 			this.pBTN_OK.Click += new System.EventHandler(this.pBTN_OK_Click);
