@@ -184,25 +184,27 @@ static class App
 			typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { Message.Create(box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero) });
 	}
 
+	static SqlCeCommand Command(SqlCeConnection cnn, string sql, object[] values)
+	{
+		cnn.Open();
+		SqlCeCommand cmd = new SqlCeCommand(sql, cnn);
+		for (int i = 0; i < values.Length; i++)
+			cmd.Parameters.AddWithValue("@p" + i, values[i]);
+		return cmd;
+	}
+
 	public static void Sql(string sql, params object[] values)
 	{
 		SqlCeConnection cnn = new SqlCeConnection("Data Source=" + DB);
-		cnn.Open();
-		SqlCeCommand cmd = new SqlCeCommand(sql, cnn);
-		for (int i = 0; i < values.Length; i++)
-			cmd.Parameters.AddWithValue("@p" + i, values[i]);
-		cmd.ExecuteNonQuery();
+		Command(cnn, sql, values).ExecuteNonQuery();
 		cnn.Close();
 	}
 
+	/// <summary>The column r of each row that the query returns.</summary>
 	public static List<string> Rows(string sql, params object[] values)
 	{
 		SqlCeConnection cnn = new SqlCeConnection("Data Source=" + DB);
-		cnn.Open();
-		SqlCeCommand cmd = new SqlCeCommand(sql, cnn);
-		for (int i = 0; i < values.Length; i++)
-			cmd.Parameters.AddWithValue("@p" + i, values[i]);
-		SqlCeDataReader dr = cmd.ExecuteReader();
+		SqlCeDataReader dr = Command(cnn, sql, values).ExecuteReader();
 		List<string> rows = new List<string>();
 		while (dr.Read())
 			rows.Add(dr["r"].ToString());
