@@ -1857,6 +1857,7 @@ namespace eltaNia
 				// A main-category change resets the filter to "全部" before the single reload.
 				STOPreNEW=true;
 				pmCoboxType1ReNew();
+				AccListReNew();
 				STOPreNEW=false;
 				pLIST_IOreNew();
 			}
@@ -1910,6 +1911,7 @@ namespace eltaNia
 			{
 				STOPreNEW=true;
 				pmCoboxType1ReNew();
+				AccListReNew();
 				STOPreNEW=false;
 				pLIST_IOreNew();
 			}

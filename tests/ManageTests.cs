@@ -100,9 +100,10 @@ public class ManageTests
 	{
 		App.UI(() =>
 		{
-			FormMain main = App.Start();
+			App.Start().Close();
 			App.Entry("交通", "公車", "錢包", -15, DateTime.Now, "上班");
 			App.Entry("餐飲", "早餐", "錢包", -60, DateTime.Now, "蛋餅");
+			FormMain main = App.Start(false);
 			List<string> renamed = null;
 			Action<Form, string> delete = (f, name) =>
 			{
@@ -135,6 +136,7 @@ public class ManageTests
 			Assert.Empty(App.Rows("select amounttype as r from amounttype where amounttype in ('交通', '運輸', '餐飲') union all select amounttype from amounttype2 where amounttype in ('交通', '運輸', '餐飲')"));
 			Assert.Equal(new[] { "運輸上班", "結算結算錢包金額" }, App.Rows("select amount_type || amount_memo as r from amount where amount_memo <> '' order by amount_ID desc"));
 			Assert.Equal("全部,日用,居住,衣著,教育,收入,保險,醫藥,轉帳,結算,娛樂", Items(C<ComboBox>(main, "pCBOX_TYPE1")));
+			Assert.Equal("錢包 985|餘額 985", App.Balances(main));
 			main.Close();
 		});
 	}
@@ -144,8 +146,9 @@ public class ManageTests
 	{
 		App.UI(() =>
 		{
-			FormMain main = App.Start();
+			App.Start().Close();
 			App.Entry("交通", "公車", "錢包", -15, DateTime.Now, "上班");
+			FormMain main = App.Start(false);
 			string listed = null, renamed = null;
 			var addEnabled = new List<bool>();
 			App.Answer(f =>
@@ -179,6 +182,7 @@ public class ManageTests
 			Assert.Equal(new[] { "新增【腳踏車】完成", "變更完成", "是否執行刪除作業？", "相關收支紀錄是否也要刪除？\n如果未刪除，資料檢索時以「全部」的方式才會出現。\n選擇 是 將刪除資料。", "客運已刪除完成。" }, App.Messages);
 			Assert.Equal(new[] { "加油", "捷運", "腳踏車", "計程車" }, App.Rows("select amounttype2 as r from amounttype2 where amounttype = '交通' order by amounttype2"));
 			Assert.Empty(App.Rows("select amount_memo as r from amount where amount_memo = '上班'"));
+			Assert.Equal("錢包 1000|餘額 1000", App.Balances(main));
 			main.Close();
 		});
 	}
