@@ -91,7 +91,7 @@ namespace eltaNia
 			// 
 			this.pBTN_NEW.Location = new System.Drawing.Point(194, 8);
 			this.pBTN_NEW.Name = "pBTN_NEW";
-			this.pBTN_NEW.Size = new System.Drawing.Size(43, 20);
+			this.pBTN_NEW.Size = new System.Drawing.Size(43, 22);
 			this.pBTN_NEW.TabIndex = 6;
 			this.pBTN_NEW.Text = "新增";
 			this.pBTN_NEW.Click += new System.EventHandler(this.pBTN_NEW_Click);

@@ -735,7 +735,7 @@ namespace eltaNia
 			// 
 			this.pBTN_IO_SHOW.Location = new System.Drawing.Point(98, 244);
 			this.pBTN_IO_SHOW.Name = "pBTN_IO_SHOW";
-			this.pBTN_IO_SHOW.Size = new System.Drawing.Size(62, 20);
+			this.pBTN_IO_SHOW.Size = new System.Drawing.Size(62, 22);
 			this.pBTN_IO_SHOW.TabIndex = 16;
 			this.pBTN_IO_SHOW.Text = "金額統計";
 			this.pBTN_IO_SHOW.Click += new System.EventHandler(this.pBTN_IO_SHOW_Click);

@@ -129,7 +129,7 @@ namespace eltaNia
 			// 
 			this.pBTN_SETPWD.Location = new System.Drawing.Point(128, 69);
 			this.pBTN_SETPWD.Name = "pBTN_SETPWD";
-			this.pBTN_SETPWD.Size = new System.Drawing.Size(72, 20);
+			this.pBTN_SETPWD.Size = new System.Drawing.Size(72, 22);
 			this.pBTN_SETPWD.TabIndex = 5;
 			this.pBTN_SETPWD.Text = "設   定";
 			this.pBTN_SETPWD.Visible = false;
@@ -156,7 +156,7 @@ namespace eltaNia
 			// 
 			this.pBTN_CanclePWD.Location = new System.Drawing.Point(106, 122);
 			this.pBTN_CanclePWD.Name = "pBTN_CanclePWD";
-			this.pBTN_CanclePWD.Size = new System.Drawing.Size(94, 20);
+			this.pBTN_CanclePWD.Size = new System.Drawing.Size(94, 22);
 			this.pBTN_CanclePWD.TabIndex = 9;
 			this.pBTN_CanclePWD.Text = "取消啟動密碼";
 			this.pBTN_CanclePWD.Visible = false;

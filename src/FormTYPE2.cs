@@ -107,7 +107,7 @@ namespace eltaNia
 			// 
 			this.pmBtnEDITCancel.Location = new System.Drawing.Point(22, 111);
 			this.pmBtnEDITCancel.Name = "pmBtnEDITCancel";
-			this.pmBtnEDITCancel.Size = new System.Drawing.Size(63, 20);
+			this.pmBtnEDITCancel.Size = new System.Drawing.Size(63, 22);
 			this.pmBtnEDITCancel.TabIndex = 6;
 			this.pmBtnEDITCancel.Text = "取消";
 			this.pmBtnEDITCancel.Click += new System.EventHandler(this.pmBtnEDITCancel_Click);
@@ -117,7 +117,7 @@ namespace eltaNia
 			this.pmBtnEDIT2.Enabled = false;
 			this.pmBtnEDIT2.Location = new System.Drawing.Point(125, 111);
 			this.pmBtnEDIT2.Name = "pmBtnEDIT2";
-			this.pmBtnEDIT2.Size = new System.Drawing.Size(63, 20);
+			this.pmBtnEDIT2.Size = new System.Drawing.Size(63, 22);
 			this.pmBtnEDIT2.TabIndex = 5;
 			this.pmBtnEDIT2.Text = "修改";
 			this.pmBtnEDIT2.Click += new System.EventHandler(this.pmBtnEDIT2_Click);
@@ -159,7 +159,7 @@ namespace eltaNia
 			this.pmBtnDEL.Enabled = false;
 			this.pmBtnDEL.Location = new System.Drawing.Point(165, 93);
 			this.pmBtnDEL.Name = "pmBtnDEL";
-			this.pmBtnDEL.Size = new System.Drawing.Size(59, 20);
+			this.pmBtnDEL.Size = new System.Drawing.Size(59, 22);
 			this.pmBtnDEL.TabIndex = 12;
 			this.pmBtnDEL.Text = "刪除";
 			this.pmBtnDEL.Click += new System.EventHandler(this.pmBtnDEL_Click);
@@ -169,7 +169,7 @@ namespace eltaNia
 			this.pmBtnEDIT1.Enabled = false;
 			this.pmBtnEDIT1.Location = new System.Drawing.Point(13, 93);
 			this.pmBtnEDIT1.Name = "pmBtnEDIT1";
-			this.pmBtnEDIT1.Size = new System.Drawing.Size(63, 20);
+			this.pmBtnEDIT1.Size = new System.Drawing.Size(63, 22);
 			this.pmBtnEDIT1.TabIndex = 11;
 			this.pmBtnEDIT1.Text = "修改";
 			this.pmBtnEDIT1.Click += new System.EventHandler(this.pmBtnEDIT1_Click);
@@ -179,7 +179,7 @@ namespace eltaNia
 			this.pmBtnADD.Enabled = false;
 			this.pmBtnADD.Location = new System.Drawing.Point(165, 37);
 			this.pmBtnADD.Name = "pmBtnADD";
-			this.pmBtnADD.Size = new System.Drawing.Size(59, 20);
+			this.pmBtnADD.Size = new System.Drawing.Size(59, 22);
 			this.pmBtnADD.TabIndex = 10;
 			this.pmBtnADD.Text = "新增";
 			this.pmBtnADD.Click += new System.EventHandler(this.pmBtnADD_Click);
