@@ -387,8 +387,9 @@ namespace eltaNia
         }
 
         /// <summary>
-        /// Saves the transfer. The outgoing row is written before the incoming one. Both rows read
-        /// the amount and date from the screen, so they match.
+        /// Saves the transfer. The outgoing row is written before the incoming one, in one
+        /// transaction, so that both are stored or neither. Both rows read the amount and date
+        /// from the screen, so they match.
         /// </summary>
         private void ToDataBase()
         {
@@ -399,6 +400,9 @@ namespace eltaNia
             try
             {
                 conn.Open();
+                SqlCeTransaction tran = conn.BeginTransaction();
+                cmd_Insert.Transaction = tran;
+                cmd_Insert2.Transaction = tran;
 
                 string strSQL = "Insert Into amount(amount_type,amount_type2,amount_account,amount,amount_date) Values('轉帳','轉出',@amount_account, @amount, @amount_date);";
 
@@ -426,9 +430,10 @@ namespace eltaNia
                 cmd_Insert2.Parameters.Add(new SqlCeParameter("@amount_date", System.Data.SqlDbType.DateTime));
                 cmd_Insert2.Parameters["@amount_date"].Value = Convert.ToDateTime(pCBOX_DATE.Text);
                 cmd_Insert2.ExecuteNonQuery();
+                tran.Commit();
 
 
-                // Set only after both inserts have run without an exception.
+                // Set only after both inserts are committed.
                 onChange = true;
 
                 string	Caption = "轉帳作業完成";
@@ -461,7 +466,8 @@ namespace eltaNia
 
             finally
             { 
-                // Runs on success, on a database error, and after Close().
+                // Runs on success, on a database error, and after Close(). Closing rolls back a
+                // transfer that was not committed.
                 conn.Close(); 
             }
 

@@ -76,7 +76,20 @@ namespace System.Data.SqlServerCe
 			}
 		}
 
-		// Readers left open by the caller end with their connection, as in SQL Server Compact.
+		public SqlCeTransaction BeginTransaction()
+		{
+			try
+			{
+				return new SqlCeTransaction(Sqlite.BeginTransaction());
+			}
+			catch (SqliteException ex)
+			{
+				throw new SqlCeException(ex);
+			}
+		}
+
+		// Readers left open by the caller end with their connection, and a transaction that was
+		// not committed is rolled back, as in SQL Server Compact.
 		public void Close()
 		{
 			foreach (SqliteDataReader reader in Readers)
@@ -95,6 +108,7 @@ namespace System.Data.SqlServerCe
 	{
 		private SqlCeConnection connection;
 		public string CommandText;
+		public SqlCeTransaction Transaction;
 		public SqlCeParameterCollection Parameters = new SqlCeParameterCollection();
 
 		public SqlCeCommand(string commandText, SqlCeConnection connection)
@@ -112,6 +126,7 @@ namespace System.Data.SqlServerCe
 			sql = Regex.Replace(sql, @"\bDATEDIFF\s*\(\s*(\w+)\s*,", "DATEDIFF('$1',", RegexOptions.IgnoreCase);
 			SqliteCommand cmd = connection.Sqlite.CreateCommand();
 			cmd.CommandText = sql;
+			cmd.Transaction = Transaction == null ? null : Transaction.Sqlite;
 			// SQL Server Compact lets a command carry parameters that its statement doesn't use.
 			foreach (SqlCeParameter p in Parameters.List)
 			{
@@ -141,6 +156,28 @@ namespace System.Data.SqlServerCe
 				SqliteDataReader reader = ToSqlite().ExecuteReader();
 				connection.Readers.Add(reader);
 				return new SqlCeDataReader(reader);
+			}
+			catch (SqliteException ex)
+			{
+				throw new SqlCeException(ex);
+			}
+		}
+	}
+
+	public class SqlCeTransaction
+	{
+		internal SqliteTransaction Sqlite;
+
+		internal SqlCeTransaction(SqliteTransaction transaction)
+		{
+			Sqlite = transaction;
+		}
+
+		public void Commit()
+		{
+			try
+			{
+				Sqlite.Commit();
 			}
 			catch (SqliteException ex)
 			{

@@ -49,6 +49,19 @@ public class ManageTests
 			Assert.Equal(new[] { "轉帳/轉出/錢包/-500", "轉帳/轉入/銀行/500" }, App.Rows("select amount_type || '/' || amount_type2 || '/' || amount_account || '/' || amount as r from amount where amount_type = '轉帳' order by amount_ID"));
 			Assert.All(App.Rows("select amount_date as r from amount where amount_type = '轉帳'"), d => Assert.Equal(DateTime.Today.AddHours(17).AddMinutes(30), Convert.ToDateTime(d)));
 			Assert.Equal("銀行 500;錢包 500|餘額 1000", App.Balances(main));
+
+			// A transfer whose second row the database refuses stores neither row.
+			App.Sql("create trigger refuse before insert on amount when new.amount_type2 = '轉入' begin select raise(abort, 'refused'); end");
+			App.Answer(f =>
+			{
+				C<ComboBox>(f, "pCBOX_ACCOut").Text = "錢包";
+				C<ComboBox>(f, "pCBOX_ACCIn").Text = "銀行";
+				App.Press(f, "BTN_1", "BTN_0", "BTN_0", "pBTN_OK", "pBTN_CLOSE");
+			}, App.Click("OK"));
+			App.Call(main, "pMENU_Trans_Click");
+			App.Done();
+			Assert.Contains("refused", App.Messages.Single());
+			Assert.Equal(new[] { "-500", "500" }, App.Rows("select amount as r from amount where amount_type = '轉帳' order by amount_ID"));
 			main.Close();
 		});
 	}
