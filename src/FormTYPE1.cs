@@ -43,8 +43,8 @@ namespace eltaNia
         /// <summary>
         /// Runs one category change against the database: RunType 1 inserts, 2 renames, 3 deletes.
         /// Any other RunType leaves the command text empty, so the first execute fails. Returns
-        /// true when every statement that ran succeeded; on a SqlCeException the message is shown
-        /// and false is returned.
+        /// true when every statement that ran succeeded; on a SqlCeException, or when the first
+        /// statement finds no row of that name, a message is shown and false is returned.
         /// </summary>
         private bool ToDataBase(string ObjNameNew, string ObjNameOld, int RunType)
         {
@@ -87,7 +87,11 @@ namespace eltaNia
                 cndb.Open();
 
                 cmdTodb.CommandText = CSQL;
-                cmdTodb.ExecuteNonQuery();
+                if (cmdTodb.ExecuteNonQuery() == 0)
+                {
+                    MessageBox.Show("資料不存在，未做任何變更");
+                    return false;
+                }
                 // Set straight after the first statement succeeds, so the caller sees a change
                 // even if a later statement throws.
                 onChange = true;
@@ -274,8 +278,8 @@ namespace eltaNia
             {
                 string pmTXBOXADD = pmCoboxACC.Text.ToString();
 
-                // Uses the combo text as the key, so a typed name that matches no row deletes
-                // nothing yet still reports success.
+                // Uses the combo text as the key; a typed name that matches no row deletes nothing,
+                // and ToDataBase says so.
                 if (ToDataBase(pmTXBOXADD, "", 3))
                 {
                     pmCoboxACC.Items.Remove(pmTXBOXADD);

@@ -270,8 +270,8 @@ namespace eltaNia
 		/// <summary>
 		/// Shared writer for the subcategory table. RunType 1 inserts, 2 renames, 3 deletes; any
 		/// other value leaves the command text empty. The main category always comes from
-		/// pmCoboxTYPE1, not from the arguments. Returns false only when a SqlCeException was
-		/// caught and shown.
+		/// pmCoboxTYPE1, not from the arguments. Returns false when a SqlCeException was caught
+		/// and shown, or when the first statement finds no row of that name.
 		/// </summary>
 		private bool ToDataBase(string ObjNameNew,string ObjNameOld,int RunType)
 		{
@@ -316,7 +316,11 @@ namespace eltaNia
 			{
 				conn.Open();
 				ceCMD.CommandText = SQLstr;
-				ceCMD.ExecuteNonQuery();
+				if (ceCMD.ExecuteNonQuery() == 0)
+				{
+					MessageBox.Show("資料不存在，未做任何變更");
+					return false;
+				}
 				// onChange is set as soon as the first statement succeeds, so it stays true even
 				// if the second statement later throws.
 				onChange = true;

@@ -130,11 +130,14 @@ public class ManageTests
 				}, App.Click("OK"),
 				f =>
 				{
-					C<ComboBox>(f, "pmCoboxACC").Text = "交通";
-					App.Press(f, "pmBtnEDIT1");
-					C<TextBox>(f, "pmTxBoxEDITName").Text = "運輸";
-					App.Press(f, "pmBtnEDIT2");
-				}, App.Click("Yes"),
+					foreach (string name in new[] { "旅遊", "交通" })
+					{
+						C<ComboBox>(f, "pmCoboxACC").Text = name;
+						App.Press(f, "pmBtnEDIT1");
+						C<TextBox>(f, "pmTxBoxEDITName").Text = "運輸";
+						App.Press(f, "pmBtnEDIT2");
+					}
+				}, App.Click("OK"), App.Click("Yes"),
 				f =>
 				{
 					renamed = App.Rows("select amounttype as r from amounttype where amounttype = '運輸' union all select amounttype || amounttype2 from amounttype2 where amounttype = '運輸' and amounttype2 = '公車' union all select amount_type || amount_memo from amount where amount_type = '運輸'");
@@ -145,7 +148,7 @@ public class ManageTests
 			App.Call(main, "pmMenuType1_Click");
 			App.Done();
 			Assert.Equal(new[] { "運輸", "運輸公車", "運輸上班" }, renamed);
-			Assert.Equal(new[] { "新增完成", "修改作業完成，您還要修改大分類項目嗎？", "是否執行刪除作業？" }, App.Messages.Take(3));
+			Assert.Equal(new[] { "新增完成", "資料不存在，未做任何變更", "修改作業完成，您還要修改大分類項目嗎？", "是否執行刪除作業？" }, App.Messages.Take(4));
 			Assert.Empty(App.Rows("select amounttype as r from amounttype where amounttype in ('交通', '運輸', '餐飲') union all select amounttype from amounttype2 where amounttype in ('交通', '運輸', '餐飲')"));
 			Assert.Equal(new[] { "運輸上班", "結算結算錢包金額" }, App.Rows("select amount_type || amount_memo as r from amount where amount_memo <> '' order by amount_ID desc"));
 			Assert.Equal("全部,日用,居住,衣著,教育,收入,保險,醫藥,轉帳,結算,娛樂", Items(C<ComboBox>(main, "pCBOX_TYPE1")));
@@ -175,11 +178,14 @@ public class ManageTests
 				}, App.Click("OK"),
 				f =>
 				{
-					C<ComboBox>(f, "pmCoboxTYPE2").Text = "公車";
-					App.Press(f, "pmBtnEDIT1");
-					C<TextBox>(f, "pmTxBoxEDITName").Text = "客運";
-					App.Press(f, "pmBtnEDIT2");
-				}, App.Click("OK"),
+					foreach (string name in new[] { "巴士", "公車" })
+					{
+						C<ComboBox>(f, "pmCoboxTYPE2").Text = name;
+						App.Press(f, "pmBtnEDIT1");
+						C<TextBox>(f, "pmTxBoxEDITName").Text = "客運";
+						App.Press(f, "pmBtnEDIT2");
+					}
+				}, App.Click("OK"), App.Click("OK"),
 				f =>
 				{
 					renamed = string.Join(",", App.Rows("select amount_type2 as r from amount where amount_memo = '上班'"));
@@ -192,7 +198,7 @@ public class ManageTests
 			Assert.Equal("公車,加油,捷運,計程車", listed);
 			Assert.Equal(new[] { false, true }, addEnabled);
 			Assert.Equal("客運", renamed);
-			Assert.Equal(new[] { "新增【腳踏車】完成", "變更完成", "是否執行刪除作業？", "相關收支紀錄是否也要刪除？\n如果未刪除，資料檢索時以「全部」的方式才會出現。\n選擇 是 將刪除資料。", "客運已刪除完成。" }, App.Messages);
+			Assert.Equal(new[] { "新增【腳踏車】完成", "資料不存在，未做任何變更", "變更完成", "是否執行刪除作業？", "相關收支紀錄是否也要刪除？\n如果未刪除，資料檢索時以「全部」的方式才會出現。\n選擇 是 將刪除資料。", "客運已刪除完成。" }, App.Messages);
 			Assert.Equal(new[] { "加油", "捷運", "腳踏車", "計程車" }, App.Rows("select amounttype2 as r from amounttype2 where amounttype = '交通' order by amounttype2"));
 			Assert.Empty(App.Rows("select amount_memo as r from amount where amount_memo = '上班'"));
 			Assert.Equal("錢包 1000|餘額 1000", App.Balances(main));
