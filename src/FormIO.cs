@@ -798,9 +798,9 @@ namespace eltaNia
 
 			try 
 			{
-				// Appends a digit, so 12 becomes 12 * 10 + 3 = 123. Text that cannot be parsed
-				// resets the amount to 0.
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 1;
+				// Appends a digit, so 12 becomes 12 * 10 + 3 = 123. Text that cannot be parsed,
+				// or an amount past the int range, resets the amount to 0.
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 1);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -820,7 +820,7 @@ namespace eltaNia
 			
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 2;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 2);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -835,7 +835,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 3;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 3);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -850,7 +850,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 4;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 4);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -866,7 +866,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 5;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 5);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -881,7 +881,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 6;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 6);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -896,7 +896,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 7;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 7);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -912,7 +912,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 8;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 8);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -927,7 +927,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 9;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 9);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -941,7 +941,7 @@ namespace eltaNia
 		{
 			try 
 			{
-				int X = Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 0;
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 0);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 

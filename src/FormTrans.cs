@@ -546,7 +546,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 1;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 1);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -561,7 +561,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 2;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 2);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -575,7 +575,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 3;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 3);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -589,7 +589,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 4;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 4);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -603,7 +603,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 5;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 5);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -617,7 +617,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 6;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 6);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -631,7 +631,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 7;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 7);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -645,7 +645,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 8;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 8);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -659,7 +659,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 9;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 9);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -675,7 +675,7 @@ namespace eltaNia
         {
             try
             {
-                int k = Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10;
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
