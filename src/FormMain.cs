@@ -155,8 +155,7 @@ namespace eltaNia
 				for(int i=0;i!=100000;i++)
 				{
 					RuntimeRecord++;
-					int msecond=1;
-					System.Threading.Thread.Sleep(msecond);
+					System.Threading.Thread.Sleep(1);
 					if(!RuntimeRecordon)
 						return;
 				}
@@ -934,46 +933,45 @@ namespace eltaNia
 				total=0;
 				// The startup list always shows today's entries, matching the "今天" default set
 				// above with the time shown as hour:minute.
-				string dotq="SELECT * FROM amount WHERE DATEDIFF (d, amount_date , GETDATE()) = 0 ORDER BY amount_date ;";
-				cmd.CommandText =dotq;
+				cmd.CommandText ="SELECT * FROM amount WHERE DATEDIFF (d, amount_date , GETDATE()) = 0 ORDER BY amount_date ;";
 				dr = cmd.ExecuteReader();
 				MaxIn=0;
 				MaxOut=0;
-				int DroodSS=0;
-				string DOOD="";
+				int money=0;
+				string TimeText="";
 				while (dr.Read())
 				{
 					// Amounts are signed: positive for income, negative for spending. The same
 					// sign test drives the income/expense filter and edit mode.
-					DroodSS=  Convert.ToInt32(dr["amount"].ToString());
-					ListViewItem youl;
-					youl = new ListViewItem(dr["amount_ID"].ToString());
-					youl.SubItems.Add (i.ToString());
-					DOOD=Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
-					DOOD+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
-					youl.SubItems.Add (DOOD);
-					youl.SubItems.Add (dr["amount_type"].ToString()+dr["amount_type2"].ToString());
-					youl.SubItems.Add (dr["amount_memo"].ToString());
-					youl.SubItems.Add (DroodSS.ToString() );
-					youl.SubItems.Add (dr["amount_account"].ToString());
-					youl.SubItems.Add(dr["amount_date"].ToString());
-					youl.SubItems.Add(dr["amount_type"].ToString());
-					youl.SubItems.Add(dr["amount_type2"].ToString());
-					pLIST_IO.Items.Add (youl);
+					money=  Convert.ToInt32(dr["amount"].ToString());
+					ListViewItem ioItem;
+					ioItem = new ListViewItem(dr["amount_ID"].ToString());
+					ioItem.SubItems.Add (i.ToString());
+					TimeText=Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
+					TimeText+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
+					ioItem.SubItems.Add (TimeText);
+					ioItem.SubItems.Add (dr["amount_type"].ToString()+dr["amount_type2"].ToString());
+					ioItem.SubItems.Add (dr["amount_memo"].ToString());
+					ioItem.SubItems.Add (money.ToString() );
+					ioItem.SubItems.Add (dr["amount_account"].ToString());
+					ioItem.SubItems.Add(dr["amount_date"].ToString());
+					ioItem.SubItems.Add(dr["amount_type"].ToString());
+					ioItem.SubItems.Add(dr["amount_type2"].ToString());
+					pLIST_IO.Items.Add (ioItem);
 					i=i+1;
-					total+=DroodSS;
+					total+=money;
 					// Transfer rows are excluded from the income and spending totals but still
 					// count toward the list total. This way, a transfer's out and in rows do not
 					// inflate both totals.
 					if(dr["amount_type"].ToString()!="轉帳")
 					{
-						if(DroodSS>0)
+						if(money>0)
 						{
-							MaxIn+=DroodSS;
+							MaxIn+=money;
 						}
 						else
 						{
-							MaxOut+=DroodSS;
+							MaxOut+=money;
 						}
 					}
 				}
@@ -1180,34 +1178,34 @@ namespace eltaNia
 
 		private void pMENU_PDW_Click(object sender, System.EventArgs e)
 		{
-			FormPWD pdw=new FormPWD();
+			FormPWD fpwd=new FormPWD();
 			// When a password already exists, the dialog works in change mode. A confirmed
 			// change-mode result clears the password back to "0" instead of saving new text.
 			if(pmPWD!="0")
 			{
-				pdw.pmCHAMGEType=true;
+				fpwd.pmCHAMGEType=true;
 			}
-			pdw.pmDBPWD=pmPWD;
-			pdw.ShowDialog();
-			if(pdw.pmToDB)
+			fpwd.pmDBPWD=pmPWD;
+			fpwd.ShowDialog();
+			if(fpwd.pmToDB)
 			{
 				
 				SqlCeConnection cnn = new SqlCeConnection(DBconnStr);
 				SqlCeCommand cmd = cnn.CreateCommand();
-				string HpPD="";
-				if(pdw.pmCHAMGEType)
+				string strSQL="";
+				if(fpwd.pmCHAMGEType)
 				{
-					HpPD="UPDATE APPsys Set APPLoginPWD='0'  Where APPsysID = 1;";
+					strSQL="UPDATE APPsys Set APPLoginPWD='0'  Where APPsysID = 1;";
 					pmPWD="0";
 				}
 				else
 				{
-					string pwd=pdw.pTBOX_PWD.Text.ToString();
-					HpPD="UPDATE APPsys Set APPLoginPWD=@pwd  Where APPsysID = 1;";
+					string pwd=fpwd.pTBOX_PWD.Text.ToString();
+					strSQL="UPDATE APPsys Set APPLoginPWD=@pwd  Where APPsysID = 1;";
 					cmd.Parameters.Add(new SqlCeParameter("@pwd",pwd));
 					pmPWD=pwd;
 				}
-				cmd.CommandText =HpPD;
+				cmd.CommandText =strSQL;
 				try
 				{
 					cnn.Open();
@@ -1274,16 +1272,16 @@ namespace eltaNia
 				cmd.CommandText = "SELECT account FROM account ;";
 				SqlCeDataReader dr;
 				dr = cmd.ExecuteReader();
-				bool eh=true;
-				String ERIC="";
+				bool FirstRun=true;
+				String acc="";
 				while (dr.Read())
 				{
-					ERIC=dr["account"].ToString();
-					pCBOX_Acc.Items.Add(ERIC);
-					if(eh)
+					acc=dr["account"].ToString();
+					pCBOX_Acc.Items.Add(acc);
+					if(FirstRun)
 					{
-						pCBOX_Acc.Text=ERIC;
-						eh=false;
+						pCBOX_Acc.Text=acc;
+						FirstRun=false;
 					}
 				}
 				
@@ -1316,7 +1314,7 @@ namespace eltaNia
 				int ID=Convert.ToInt32 ( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text.ToString());
 				if(ID>0)
 				{
-					bool IDor=false;
+					bool deleted=false;
 					SqlCeConnection cnn = new SqlCeConnection(DBconnStr);
 					try
 					{
@@ -1324,7 +1322,7 @@ namespace eltaNia
 						SqlCeCommand cmd = cnn.CreateCommand();
 						cmd.CommandText = "Delete From amount Where amount_ID ="+pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text.ToString();
 						cmd.ExecuteNonQuery();
-						IDor=true;
+						deleted=true;
 					}
 					catch(SqlCeException ex)
 					{
@@ -1334,7 +1332,7 @@ namespace eltaNia
 					{
 						cnn.Close();
 					}
-					if(IDor)
+					if(deleted)
 					{
 						STOPreNEW=true;
 						AccListReNew();
@@ -1360,21 +1358,21 @@ namespace eltaNia
 				int i=1;
 				int total=0;
 				//處理時間
-				string IDC="SELECT * FROM amount ";
-				string DOOD="";
+				string strSQL="SELECT * FROM amount ";
+				string TimeText="";
 				int ChkTime=0;
 				// Adds a WHERE clause only when at least one filter is active. CHK tracks whether
 				// an AND is needed before the next condition.
 				if(pCBOX_Date.Text!="全部"||pCBOX_IO.Text!="全部"||pCBOX_TYPE1.Text!="全部"||pCBOX_Acc.Text!="全部")
 				{
-					IDC+=" WHERE ";
+					strSQL+=" WHERE ";
 					bool CHK=false;
 					if(pCBOX_Date.Text!="全部")
 					{
 						switch(pCBOX_Date.Text)
 						{
 							case "今天":
-								IDC+= "DATEDIFF (d, amount_date , GETDATE()) = 0";
+								strSQL+= "DATEDIFF (d, amount_date , GETDATE()) = 0";
 								// ChkTime selects how much of the date is shown. 0 gives
 								// hour:minute for single days, 1 adds the day for short ranges,
 								// and 2 adds the month for longer ones. The "全部" date leaves it at
@@ -1382,69 +1380,69 @@ namespace eltaNia
 								ChkTime=0;
 								break;
 							case "昨天":
-								IDC+= "DATEDIFF (d, amount_date , GETDATE()) = 1";
+								strSQL+= "DATEDIFF (d, amount_date , GETDATE()) = 1";
 								ChkTime=0;
 								break;
 							case "前天":
-								IDC+= "DATEDIFF (d, amount_date , GETDATE()) = 2";
+								strSQL+= "DATEDIFF (d, amount_date , GETDATE()) = 2";
 								ChkTime=0;
 								break;
 							case "大前":
-								IDC+= "DATEDIFF (d, amount_date , GETDATE()) = 3";
+								strSQL+= "DATEDIFF (d, amount_date , GETDATE()) = 3";
 								ChkTime=0;
 								break;
 							case "三天":
 								// "三天" means a day difference of 0, 1 or 2, so it covers today and
 								// the two previous days.
-								IDC+= "DATEDIFF (d, amount_date , GETDATE()) < 3";
+								strSQL+= "DATEDIFF (d, amount_date , GETDATE()) < 3";
 								ChkTime=1;
 								break;
 							case "本週":
-								IDC+= "DATEDIFF (wk, amount_date , GETDATE()) = 0";
+								strSQL+= "DATEDIFF (wk, amount_date , GETDATE()) = 0";
 								ChkTime=1;
 								break;
 							case "上週":
-								IDC+= "DATEDIFF (wk, amount_date , GETDATE()) = 1";
+								strSQL+= "DATEDIFF (wk, amount_date , GETDATE()) = 1";
 								ChkTime=1;
 								break;
 							case "本月":
-								IDC+= "DATEDIFF (m, amount_date , GETDATE()) = 0";
+								strSQL+= "DATEDIFF (m, amount_date , GETDATE()) = 0";
 								ChkTime=1;
 								break;
 							case "上月":
-								IDC+= "DATEDIFF (m, amount_date , GETDATE()) = 1";
+								strSQL+= "DATEDIFF (m, amount_date , GETDATE()) = 1";
 								ChkTime=1;
 								break;
 							case "前月":
-								IDC+= "DATEDIFF (m, amount_date , GETDATE()) = 2";
+								strSQL+= "DATEDIFF (m, amount_date , GETDATE()) = 2";
 								ChkTime=1;
 								break;
 							case "三月":
-								IDC+= "DATEDIFF (m, amount_date , GETDATE()) < 3";
+								strSQL+= "DATEDIFF (m, amount_date , GETDATE()) < 3";
 								ChkTime=2;
 								break;
 							case "本季":
-								IDC+= "DATEDIFF (q, amount_date , GETDATE()) =0";
+								strSQL+= "DATEDIFF (q, amount_date , GETDATE()) =0";
 								ChkTime=2;
 								break;
 							case "上季":
-								IDC+= "DATEDIFF (q, amount_date , GETDATE()) =1";
+								strSQL+= "DATEDIFF (q, amount_date , GETDATE()) =1";
 								ChkTime=2;
 								break;
 							case "本年":
-								IDC+= "DATEDIFF (yy, amount_date , GETDATE()) = 0";
+								strSQL+= "DATEDIFF (yy, amount_date , GETDATE()) = 0";
 								ChkTime=2;
 								break;
 							case "去年":
-								IDC+= "DATEDIFF (yy, amount_date , GETDATE()) = 1";
+								strSQL+= "DATEDIFF (yy, amount_date , GETDATE()) = 1";
 								ChkTime=2;
 								break;
 							case "前年":
-								IDC+= "DATEDIFF (yy, amount_date , GETDATE()) = 2";
+								strSQL+= "DATEDIFF (yy, amount_date , GETDATE()) = 2";
 								ChkTime=2;
 								break;
 							default:
-								IDC+= "DATEDIFF (d, amount_date , GETDATE()) = 0";
+								strSQL+= "DATEDIFF (d, amount_date , GETDATE()) = 0";
 								break;
 
 						}
@@ -1454,119 +1452,119 @@ namespace eltaNia
 					{
 						if(CHK)
 						{
-							IDC+=" AND ";
+							strSQL+=" AND ";
 						}
 						CHK=true;
 						if(pCBOX_IO.Text=="收入")
 						{
 							// Zero amounts match neither income nor spending.
-							IDC+=" amount > 0 ";
+							strSQL+=" amount > 0 ";
 						}
 						else
 						{
-							IDC+=" amount < 0 ";
+							strSQL+=" amount < 0 ";
 						}
 					}
 					if(pCBOX_TYPE1.Text!="全部")
 					{
 						if(CHK)
 						{
-							IDC+=" AND ";
+							strSQL+=" AND ";
 						}
 						CHK=true;
-						IDC+=" amount_type = @type1";
+						strSQL+=" amount_type = @type1";
 						cmd.Parameters.Add(new SqlCeParameter("@type1",pCBOX_TYPE1.Text.ToString()));
 					}
 					if(pCBOX_TYPE2.Text!="全部")
 					{
 						if(CHK)
 						{
-							IDC+=" AND ";
+							strSQL+=" AND ";
 						}
 						CHK=true;
-						IDC+=" amount_type2 = @type2";
+						strSQL+=" amount_type2 = @type2";
 						cmd.Parameters.Add(new SqlCeParameter("@type2",pCBOX_TYPE2.Text.ToString()));
 					}
 					if(pCBOX_Acc.Text!="全部")
 					{
 						if(CHK)
 						{
-							IDC+=" AND ";
+							strSQL+=" AND ";
 						}
-						IDC+=" amount_account = @acc";
+						strSQL+=" amount_account = @acc";
 						cmd.Parameters.Add(new SqlCeParameter("@acc",pCBOX_Acc.Text.ToString()));
 					}
 				}
 				//排列條件加入
-				IDC+=" ORDER BY amount_date ;";
+				strSQL+=" ORDER BY amount_date ;";
 				try
 				{
 					cnn.Open();
 					// The list is cleared only after the connection opens. If opening fails, the
 					// old rows stay.
 					pLIST_IO.Items.Clear();
-					cmd.CommandText =IDC;
+					cmd.CommandText =strSQL;
 					dr = cmd.ExecuteReader();
 					MaxIn=0;
 					MaxOut=0;
-					int DroodSS=0;
+					int money=0;
 					while (dr.Read())
 					{
 						switch(ChkTime)
 						{
 							case 0:
-								DOOD=Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
-								DOOD+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
+								TimeText=Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
+								TimeText+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
 								break;
 							case 1:
-								DOOD=Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
-								DOOD+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
-								DOOD+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
+								TimeText=Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
+								TimeText+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
+								TimeText+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
 								break;
 							case 2:
-								DOOD=Convert.ToDateTime(dr["amount_date"].ToString()).Month.ToString();
-								DOOD+="/"+Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
-								DOOD+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
-								DOOD+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
+								TimeText=Convert.ToDateTime(dr["amount_date"].ToString()).Month.ToString();
+								TimeText+="/"+Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
+								TimeText+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
+								TimeText+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
 								break;
 							case 3:
-								DOOD=Convert.ToDateTime(dr["amount_date"].ToString()).Year.ToString();
-								DOOD+="/"+Convert.ToDateTime(dr["amount_date"].ToString()).Month.ToString();
-								DOOD+="/"+Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
-								DOOD+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
-								DOOD+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
+								TimeText=Convert.ToDateTime(dr["amount_date"].ToString()).Year.ToString();
+								TimeText+="/"+Convert.ToDateTime(dr["amount_date"].ToString()).Month.ToString();
+								TimeText+="/"+Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
+								TimeText+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
+								TimeText+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
 								break;
 							default:
-								DOOD=Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
-								DOOD+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
-								DOOD+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
+								TimeText=Convert.ToDateTime(dr["amount_date"].ToString()).Day.ToString();
+								TimeText+=" "+Convert.ToDateTime(dr["amount_date"].ToString()).Hour.ToString();
+								TimeText+=":"+Convert.ToDateTime(dr["amount_date"].ToString()).Minute.ToString();
 								break;
 						}
 						
-						ListViewItem das;
-						das = new ListViewItem(dr["amount_ID"].ToString());
-						das.SubItems.Add (i.ToString());
-						das.SubItems.Add (DOOD);
-						das.SubItems.Add (dr["amount_type"].ToString()+dr["amount_type2"].ToString());
-						das.SubItems.Add (dr["amount_memo"].ToString());
-						DroodSS=  Convert.ToInt32(dr["amount"].ToString());
-						das.SubItems.Add (DroodSS.ToString() );
-						das.SubItems.Add (dr["amount_account"].ToString());
-						das.SubItems.Add(dr["amount_date"].ToString());
-						das.SubItems.Add(dr["amount_type"].ToString());
-						das.SubItems.Add(dr["amount_type2"].ToString());
-						pLIST_IO.Items.Add (das);
+						ListViewItem ioItem;
+						ioItem = new ListViewItem(dr["amount_ID"].ToString());
+						ioItem.SubItems.Add (i.ToString());
+						ioItem.SubItems.Add (TimeText);
+						ioItem.SubItems.Add (dr["amount_type"].ToString()+dr["amount_type2"].ToString());
+						ioItem.SubItems.Add (dr["amount_memo"].ToString());
+						money=  Convert.ToInt32(dr["amount"].ToString());
+						ioItem.SubItems.Add (money.ToString() );
+						ioItem.SubItems.Add (dr["amount_account"].ToString());
+						ioItem.SubItems.Add(dr["amount_date"].ToString());
+						ioItem.SubItems.Add(dr["amount_type"].ToString());
+						ioItem.SubItems.Add(dr["amount_type2"].ToString());
+						pLIST_IO.Items.Add (ioItem);
 						i=i+1;
-						total+=DroodSS;
+						total+=money;
 						if(dr["amount_type"].ToString()!="轉帳")
 						{
-							if(DroodSS>0)
+							if(money>0)
 							{
-								MaxIn+=DroodSS;
+								MaxIn+=money;
 							}
 							else
 							{
-								MaxOut+=DroodSS;
+								MaxOut+=money;
 							}
 						}
 					}
@@ -1612,63 +1610,63 @@ namespace eltaNia
 			NFO.DBconnStr=DBconnStr;
 			NFO.onChangeType=OpenTypeID;
 			string ds="";
-			string QGY="";
-			int iu=0;
+			string DefaultText="";
+			int found=0;
 			for(int q=0;q!=pCBOX_Acc.Items.Count;q++)
 			{
 				ds=pCBOX_Acc.Items[q].ToString();
 				if(ds!="全部")
 				{
 					NFO.pCBOX_ACC.Items.Add(ds);
-					// iu turns non-zero after the first real item, so QGY keeps the first item,
-					// not the last.
-					if(iu==0)
+					// found turns non-zero after the first real item, so DefaultText keeps the
+					// first item, not the last.
+					if(found==0)
 					{
-						QGY=ds;
+						DefaultText=ds;
 					}
-					iu=3;
+					found=3;
 				}
 			}
 			if(OpenTypeID==2)
 			{
-				QGY=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[6].Text.ToString();
+				DefaultText=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[6].Text.ToString();
 			}
-			NFO.pCBOX_ACC.Text=QGY;
-			iu=0;
+			NFO.pCBOX_ACC.Text=DefaultText;
+			found=0;
 			for(int q=0;q!=pCBOX_TYPE1.Items.Count;q++)
 			{
 				ds=pCBOX_TYPE1.Items[q].ToString();
 				if(ds!="全部")
 				{
 					NFO.pCBOX_TYPE1.Items.Add(ds);
-					if(iu==0)
+					if(found==0)
 					{
-						QGY=ds;
+						DefaultText=ds;
 					}
-					iu=3;
+					found=3;
 				}
 			}
 			if(OpenTypeID==2)
 			{
-				QGY=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[8].Text.ToString();
+				DefaultText=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[8].Text.ToString();
 			}
-			NFO.pCBOX_TYPE1.Text=QGY;
+			NFO.pCBOX_TYPE1.Text=DefaultText;
 			if(OpenTypeID==2)
 			{
 				NFO.pCBOX_TYPE2.Text=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[9].Text.ToString();
 				NFO.pTBOX_MEMO.Text=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[4].Text.ToString();
-				int EDI=Convert.ToInt32( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[5].Text.ToString());
+				int money=Convert.ToInt32( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[5].Text.ToString());
 				// The dialog takes a positive amount and a direction. Zero is treated as spending
 				// with amount 0.
-				if(EDI>0)
+				if(money>0)
 				{
-					NFO.IOamount=EDI;
+					NFO.IOamount=money;
 					NFO.pCBOX_IO.Text="收入";
 				}
 				else
 				{
-					EDI*=-1;
-					NFO.IOamount=EDI;
+					money*=-1;
+					NFO.IOamount=money;
 					NFO.pCBOX_IO.Text="支出";
 				}
 				NFO.pCBOX_TIME.Value=Convert.ToDateTime(pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[7].Text.ToString());
@@ -1784,14 +1782,14 @@ namespace eltaNia
 		{
 			// MaxOut is already negative, so this sum is the net amount. For example, 500 in and
 			// -200 out give 300.
-			int SU=MaxIn+MaxOut;
+			int total=MaxIn+MaxOut;
 			string sMsg,sTitle;	
 			sMsg="以您查詢條件之金額統計";
 			sMsg+="\n(轉帳金額不列入計算)\n\n";
 			sMsg+="\n總收入："+MaxIn.ToString();
 			sMsg+="\n總支入："+MaxOut.ToString();
 			sMsg+="\n-------------------------";
-			sMsg+="\n總金額："+SU.ToString();
+			sMsg+="\n總金額："+total.ToString();
 			sTitle="金額之查詢統計";
 			System.Windows.Forms.MessageBoxButtons oButtons = System.Windows.Forms.MessageBoxButtons.OK;
 			MessageBox.Show(sMsg, sTitle, oButtons, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
