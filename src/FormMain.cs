@@ -1846,7 +1846,7 @@ namespace eltaNia
 				ds=pCBOX_TYPE1.Items[q].ToString();
 				if(ds!="全部")
 				{
-					NFO.pmCoboxACC.Items.Add(ds);
+					NFO.pmCoboxTYPE1.Items.Add(ds);
 				}
 			}
 			NFO.ShowDialog();

@@ -35,7 +35,7 @@ namespace eltaNia
             this.pmTxboxADD = new System.Windows.Forms.TextBox();
             this.pmBtnADD = new System.Windows.Forms.Button();
             this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
-            this.pmCoboxACC = new System.Windows.Forms.ComboBox();
+            this.pmCoboxTYPE1 = new System.Windows.Forms.ComboBox();
             this.label3 = new System.Windows.Forms.Label();
             this.pmBtnDEL = new System.Windows.Forms.Button();
             this.pmBtnEDIT1 = new System.Windows.Forms.Button();
@@ -85,13 +85,13 @@ namespace eltaNia
             this.pmBtnADD.Text = "新增";
             this.pmBtnADD.Click += new System.EventHandler(this.pmBtnADD_Click);
             // 
-            // pmCoboxACC
+            // pmCoboxTYPE1
             // 
-            this.pmCoboxACC.Location = new System.Drawing.Point(14, 56);
-            this.pmCoboxACC.Name = "pmCoboxACC";
-            this.pmCoboxACC.Size = new System.Drawing.Size(211, 22);
-            this.pmCoboxACC.TabIndex = 5;
-            this.pmCoboxACC.TextChanged += new System.EventHandler(this.pmCoboxACC_TextChanged);
+            this.pmCoboxTYPE1.Location = new System.Drawing.Point(14, 56);
+            this.pmCoboxTYPE1.Name = "pmCoboxTYPE1";
+            this.pmCoboxTYPE1.Size = new System.Drawing.Size(211, 22);
+            this.pmCoboxTYPE1.TabIndex = 5;
+            this.pmCoboxTYPE1.TextChanged += new System.EventHandler(this.pmCoboxTYPE1_TextChanged);
             // 
             // label3
             // 
@@ -194,7 +194,7 @@ namespace eltaNia
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 268);
             this.Controls.Add(this.pmPanel);
-            this.Controls.Add(this.pmCoboxACC);
+            this.Controls.Add(this.pmCoboxTYPE1);
             this.Controls.Add(this.pmBtnDEL);
             this.Controls.Add(this.pmBtnEDIT1);
             this.Controls.Add(this.pmBtnADD);
@@ -220,7 +220,7 @@ namespace eltaNia
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Button pmBtnDEL;
         private System.Windows.Forms.Button pmBtnEDIT1;
-        internal System.Windows.Forms.ComboBox pmCoboxACC;
+        internal System.Windows.Forms.ComboBox pmCoboxTYPE1;
         private System.Windows.Forms.Panel pmPanel;
         private System.Windows.Forms.Button pmBtnEDITCancel;
         private System.Windows.Forms.Button pmBtnEDIT2;

@@ -149,7 +149,7 @@ namespace eltaNia
 
             if (ToDataBase(pmTXBOXADD, "", 1))
             {
-                pmCoboxACC.Items.Add(pmTXBOXADD);
+                pmCoboxTYPE1.Items.Add(pmTXBOXADD);
 
                 MessageBox.Show("新增完成");
             }
@@ -190,15 +190,15 @@ namespace eltaNia
             pmPanel.Visible = false;
         }
 
-        private void pmCoboxACC_TextChanged(object sender, EventArgs e)
+        private void pmCoboxTYPE1_TextChanged(object sender, EventArgs e)
         {
-            if (pmCoboxACC.Text.Length > 0)
+            if (pmCoboxTYPE1.Text.Length > 0)
             {
                 pmBtnEDIT1.Enabled = true;
                 pmBtnDEL.Enabled = true;
                 // Whatever the combo shows becomes the rename source, including text typed by hand
                 // that matches no stored category.
-                pmTxboxDEITold.Text = pmCoboxACC.Text.ToString();
+                pmTxboxDEITold.Text = pmCoboxTYPE1.Text.ToString();
 
             }
             else
@@ -232,13 +232,13 @@ namespace eltaNia
             {
                 // The list is changed only after the database reports success, keeping it in step
                 // with the stored names.
-                pmCoboxACC.Items.Remove(pmTxboxDEITold.Text.ToString());
-                pmCoboxACC.Items.Add(pmTxBoxEDITName.Text.ToString());
+                pmCoboxTYPE1.Items.Remove(pmTxboxDEITold.Text.ToString());
+                pmCoboxTYPE1.Items.Add(pmTxBoxEDITName.Text.ToString());
                 DialogResult dl;
-                string call2tx = "修改作業完成，您還要修改大分類項目嗎？";
-                string call2t = "修改完成";
-                MessageBoxButtons Btn2t = MessageBoxButtons.YesNo;
-                dl = MessageBox.Show(call2tx, call2t, Btn2t, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                string Msg = "修改作業完成，您還要修改大分類項目嗎？";
+                string strTitle = "修改完成";
+                MessageBoxButtons Btn = MessageBoxButtons.YesNo;
+                dl = MessageBox.Show(Msg, strTitle, Btn, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 if (dl == DialogResult.Yes)
                 {
 
@@ -270,19 +270,19 @@ namespace eltaNia
         private void pmBtnDEL_Click(object sender, EventArgs e)
         {
             DialogResult dl;
-            string call2tx = "是否執行刪除作業？";
-            string call2t = "系統提示";
-            MessageBoxButtons Btn2t = MessageBoxButtons.YesNo;
-            dl = MessageBox.Show(call2tx, call2t, Btn2t, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            string Msg = "是否執行刪除作業？";
+            string strTitle = "系統提示";
+            MessageBoxButtons Btn = MessageBoxButtons.YesNo;
+            dl = MessageBox.Show(Msg, strTitle, Btn, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (dl == DialogResult.Yes)
             {
-                string pmTXBOXADD = pmCoboxACC.Text.ToString();
+                string strName = pmCoboxTYPE1.Text.ToString();
 
                 // Uses the combo text as the key; a typed name that matches no row deletes nothing,
                 // and ToDataBase says so.
-                if (ToDataBase(pmTXBOXADD, "", 3))
+                if (ToDataBase(strName, "", 3))
                 {
-                    pmCoboxACC.Items.Remove(pmTXBOXADD);
+                    pmCoboxTYPE1.Items.Remove(strName);
 
                     MessageBox.Show("刪除完成");
                 }

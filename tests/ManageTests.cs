@@ -120,7 +120,7 @@ public class ManageTests
 			List<string> renamed = null;
 			Action<Form, string> delete = (f, name) =>
 			{
-				C<ComboBox>(f, "pmCoboxACC").Text = name;
+				C<ComboBox>(f, "pmCoboxTYPE1").Text = name;
 				App.Press(f, "pmBtnDEL");
 			};
 			App.Answer(f =>
@@ -132,7 +132,7 @@ public class ManageTests
 				{
 					foreach (string name in new[] { "旅遊", "交通" })
 					{
-						C<ComboBox>(f, "pmCoboxACC").Text = name;
+						C<ComboBox>(f, "pmCoboxTYPE1").Text = name;
 						App.Press(f, "pmBtnEDIT1");
 						C<TextBox>(f, "pmTxBoxEDITName").Text = "運輸";
 						App.Press(f, "pmBtnEDIT2");
