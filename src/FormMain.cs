@@ -19,7 +19,7 @@ namespace eltaNia
 		private System.Windows.Forms.MenuItem pMENU_SHOW;
 		private System.Windows.Forms.MenuItem pMENU_About;
 		private System.Windows.Forms.MenuItem pMENU_REG;
-		private System.Windows.Forms.MenuItem pMENU_PDW;
+		private System.Windows.Forms.MenuItem pMENU_PWD;
 		private System.Windows.Forms.MenuItem menuItem_Exit;
 		private System.Windows.Forms.MenuItem pMENU_Trans;
 		private System.Windows.Forms.ComboBox pCBOX_Acc;
@@ -43,7 +43,7 @@ namespace eltaNia
 		
 		bool ShowExten;
 		bool pmREGED;
-		bool FristRun_OK;
+		bool FirstRun_OK;
 		bool STOPreNEW;
 		int MaxIn;
 		int MaxOut;
@@ -576,7 +576,7 @@ namespace eltaNia
 			this.pmMenuManageType2 = new System.Windows.Forms.MenuItem();
 			this.pMENU_About = new System.Windows.Forms.MenuItem();
 			this.pMENU_REG = new System.Windows.Forms.MenuItem();
-			this.pMENU_PDW = new System.Windows.Forms.MenuItem();
+			this.pMENU_PWD = new System.Windows.Forms.MenuItem();
 			this.menuItem_Exit = new System.Windows.Forms.MenuItem();
 			this.pCBOX_Acc = new System.Windows.Forms.ComboBox();
 			this.pTBOX_Amount = new System.Windows.Forms.TextBox();
@@ -639,10 +639,10 @@ namespace eltaNia
 			this.pMENU_REG.Text = "產品註冊";
 			this.pMENU_REG.Click += new System.EventHandler(this.pMENU_REG_Click);
 			// 
-			// pMENU_PDW
+			// pMENU_PWD
 			// 
-			this.pMENU_PDW.Text = "密碼設定";
-			this.pMENU_PDW.Click += new System.EventHandler(this.pMENU_PDW_Click);
+			this.pMENU_PWD.Text = "密碼設定";
+			this.pMENU_PWD.Click += new System.EventHandler(this.pMENU_PWD_Click);
 			// 
 			// menuItem_Exit
 			// 
@@ -752,7 +752,7 @@ namespace eltaNia
 			// 
 			// pMENU_SYS
 			// 
-			this.pMENU_SYS.MenuItems.Add(this.pMENU_PDW);
+			this.pMENU_SYS.MenuItems.Add(this.pMENU_PWD);
 			this.pMENU_SYS.MenuItems.Add(this.pMENU_REG);
 			this.pMENU_SYS.MenuItems.Add(this.pMENU_About);
 			this.pMENU_SYS.Text = "系統";
@@ -786,12 +786,12 @@ namespace eltaNia
 		#region 主程式執行區
 		private void FormMain_Load(object sender, System.EventArgs e)
 		{
-			// Builds all combos and lists first. FristRun_OK is set only afterwards, so
+			// Builds all combos and lists first. FirstRun_OK is set only afterwards, so
 			// TextChanged events fired while filling the combos do not trigger reloads.
 			Cursor.Current=Cursors.WaitCursor;
 			Cursor.Show();
-			pmRunFrist();
-			FristRun_OK=true;
+			pmRunFirst();
+			FirstRun_OK=true;
 			Cursor.Current=Cursors.Default;
 			if(RunRecordSpee)
 			{
@@ -800,7 +800,7 @@ namespace eltaNia
 			}
 		}
 	
-		private void pmRunFrist()
+		private void pmRunFirst()
 		{
 			// Blocks pLIST_IOreNew during setup. It is cleared in finally, so a database error
 			// does not leave reloads disabled.
@@ -1176,14 +1176,14 @@ namespace eltaNia
 			}
 		}
 
-		private void pMENU_PDW_Click(object sender, System.EventArgs e)
+		private void pMENU_PWD_Click(object sender, System.EventArgs e)
 		{
 			FormPWD fpwd=new FormPWD();
 			// When a password already exists, the dialog works in change mode. A confirmed
 			// change-mode result clears the password back to "0" instead of saving new text.
 			if(pmPWD!="0")
 			{
-				fpwd.pmCHAMGEType=true;
+				fpwd.pmCHANGEType=true;
 			}
 			fpwd.pmDBPWD=pmPWD;
 			fpwd.ShowDialog();
@@ -1193,7 +1193,7 @@ namespace eltaNia
 				SqlCeConnection cnn = new SqlCeConnection(DBconnStr);
 				SqlCeCommand cmd = cnn.CreateCommand();
 				string strSQL="";
-				if(fpwd.pmCHAMGEType)
+				if(fpwd.pmCHANGEType)
 				{
 					strSQL="UPDATE APPsys Set APPLoginPWD='0'  Where APPsysID = 1;";
 					pmPWD="0";
@@ -1243,11 +1243,11 @@ namespace eltaNia
 			if(NFO.onChange)
 			{
 				STOPreNEW=true;
-				// Clearing FristRun_OK stops pCBOX_Acc_TextChanged from reloading while the combo
+				// Clearing FirstRun_OK stops pCBOX_Acc_TextChanged from reloading while the combo
 				// is refilled and its text set to the first account.
-				FristRun_OK=false;
+				FirstRun_OK=false;
 				pCBOX_AccRenew();
-				FristRun_OK=true;
+				FirstRun_OK=true;
 				AccListReNew();
 				STOPreNEW=false;
 				pLIST_IOreNew();
@@ -1348,7 +1348,7 @@ namespace eltaNia
 		{
 			// Both conditions must hold: not suppressed by a caller doing a batch update, and
 			// startup already finished.
-			if(!STOPreNEW&&FristRun_OK)
+			if(!STOPreNEW&&FirstRun_OK)
 			{
 				Cursor.Current=Cursors.WaitCursor;
 				Cursor.Show();
@@ -1688,7 +1688,7 @@ namespace eltaNia
 
 		private void pCBOX_IO_TextChanged(object sender, System.EventArgs e)
 		{
-			if(FristRun_OK)
+			if(FirstRun_OK)
 			{
 				pLIST_IOreNew();
 			}
@@ -1696,7 +1696,7 @@ namespace eltaNia
 
 		private void pCBOX_Date_TextChanged(object sender, System.EventArgs e)
 		{
-			if(FristRun_OK)
+			if(FirstRun_OK)
 			{
 				pLIST_IOreNew();
 			}
@@ -1709,7 +1709,7 @@ namespace eltaNia
 			// end.
 			TypeRun_OK=false;
 			STOPreNEW=true;
-			if(FristRun_OK)
+			if(FirstRun_OK)
 			{
 				if(pCBOX_TYPE1.Text=="全部")
 				{
@@ -1729,14 +1729,14 @@ namespace eltaNia
 
 		private void pCBOX_TYPE2_TextChanged(object sender, System.EventArgs e)
 		{
-			if(TypeRun_OK&&FristRun_OK)
+			if(TypeRun_OK&&FirstRun_OK)
 			{
 				pLIST_IOreNew();
 			}
 		}
 		private void pCBOX_Acc_TextChanged(object sender, System.EventArgs e)
 		{
-			if(FristRun_OK)
+			if(FirstRun_OK)
 			{
 				pLIST_IOreNew();
 			}

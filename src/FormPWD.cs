@@ -7,9 +7,9 @@ using System.Data.SqlServerCe;
 namespace eltaNia
 {
 	/// <summary>
-	/// Sets or cancels the startup password. The caller sets pmCHAMGEType before showing it to pick
+	/// Sets or cancels the startup password. The caller sets pmCHANGEType before showing it to pick
 	/// a mode: true means cancel and false means set. After closing, the caller reads pmToDB,
-	/// pmCHAMGEType and pTBOX_PWD.
+	/// pmCHANGEType and pTBOX_PWD.
 	/// </summary>
 	public class FormPWD : System.Windows.Forms.Form
 	{
@@ -28,7 +28,7 @@ namespace eltaNia
 		/// On a successful action this is overwritten with the outcome: false means a password was
 		/// set, true means it was cancelled.
 		/// </summary>
-		internal bool pmCHAMGEType ;
+		internal bool pmCHANGEType ;
 		/// <summary>
 		/// Stays false unless set or cancel succeeds, so closing from the menu signals that nothing
 		/// is to be saved.
@@ -202,7 +202,7 @@ namespace eltaNia
 					pmToDB = true;
 
                     MessageBox.Show("密碼設定完成");
-                    pmCHAMGEType = false;
+                    pmCHANGEType = false;
                     Close();
                 }
                 else
@@ -224,7 +224,7 @@ namespace eltaNia
             if (pTBOX_OldPWD.Text == pmDBPWD)
             {
                 MessageBox.Show("密碼設定完成");
-                pmCHAMGEType = true;
+                pmCHANGEType = true;
                 pmToDB = true;
                 Close();
             }
@@ -239,7 +239,7 @@ namespace eltaNia
         private void FormPWD_Load(object sender, EventArgs e)
         {
             // Only the controls for the chosen mode become visible; all of them start hidden.
-            if (pmCHAMGEType)
+            if (pmCHANGEType)
             {
                 pTBOX_OldPWD.Visible = true;
                 pBTN_CanclePWD.Visible = true;

@@ -43,7 +43,7 @@ namespace eltaNia
             this.label2 = new System.Windows.Forms.Label();
             this.pmBtnEDITCancel = new System.Windows.Forms.Button();
             this.pmBtnEDIT2 = new System.Windows.Forms.Button();
-            this.pmTxboxDEITold = new System.Windows.Forms.TextBox();
+            this.pmTxboxEDITold = new System.Windows.Forms.TextBox();
             this.pmTxBoxEDITName = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.pmPanel.SuspendLayout();
@@ -126,7 +126,7 @@ namespace eltaNia
             this.pmPanel.Controls.Add(this.label2);
             this.pmPanel.Controls.Add(this.pmBtnEDITCancel);
             this.pmPanel.Controls.Add(this.pmBtnEDIT2);
-            this.pmPanel.Controls.Add(this.pmTxboxDEITold);
+            this.pmPanel.Controls.Add(this.pmTxboxEDITold);
             this.pmPanel.Controls.Add(this.pmTxBoxEDITName);
             this.pmPanel.Controls.Add(this.label1);
             this.pmPanel.Location = new System.Drawing.Point(12, 108);
@@ -161,14 +161,14 @@ namespace eltaNia
             this.pmBtnEDIT2.Text = "修改";
             this.pmBtnEDIT2.Click += new System.EventHandler(this.pmBtnEDIT2_Click);
             // 
-            // pmTxboxDEITold
+            // pmTxboxEDITold
             // 
-            this.pmTxboxDEITold.Enabled = false;
-            this.pmTxboxDEITold.Location = new System.Drawing.Point(22, 31);
-            this.pmTxboxDEITold.Name = "pmTxboxDEITold";
-            this.pmTxboxDEITold.Size = new System.Drawing.Size(166, 21);
-            this.pmTxboxDEITold.TabIndex = 4;
-            this.pmTxboxDEITold.TextChanged += new System.EventHandler(this.pmTxboxDEITold_TextChanged);
+            this.pmTxboxEDITold.Enabled = false;
+            this.pmTxboxEDITold.Location = new System.Drawing.Point(22, 31);
+            this.pmTxboxEDITold.Name = "pmTxboxEDITold";
+            this.pmTxboxEDITold.Size = new System.Drawing.Size(166, 21);
+            this.pmTxboxEDITold.TabIndex = 4;
+            this.pmTxboxEDITold.TextChanged += new System.EventHandler(this.pmTxboxEDITold_TextChanged);
             // 
             // pmTxBoxEDITName
             // 
@@ -224,7 +224,7 @@ namespace eltaNia
         private System.Windows.Forms.Panel pmPanel;
         private System.Windows.Forms.Button pmBtnEDITCancel;
         private System.Windows.Forms.Button pmBtnEDIT2;
-        private System.Windows.Forms.TextBox pmTxboxDEITold;
+        private System.Windows.Forms.TextBox pmTxboxEDITold;
         private System.Windows.Forms.TextBox pmTxBoxEDITName;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;

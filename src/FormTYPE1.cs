@@ -198,7 +198,7 @@ namespace eltaNia
                 pmBtnDEL.Enabled = true;
                 // Whatever the combo shows becomes the rename source, including text typed by hand
                 // that matches no stored category.
-                pmTxboxDEITold.Text = pmCoboxTYPE1.Text.ToString();
+                pmTxboxEDITold.Text = pmCoboxTYPE1.Text.ToString();
 
             }
             else
@@ -228,11 +228,11 @@ namespace eltaNia
 
             pmPanel.Visible = false;
 
-            if (ToDataBase(pmTxBoxEDITName.Text.ToString(), pmTxboxDEITold.Text.ToString(), 2))
+            if (ToDataBase(pmTxBoxEDITName.Text.ToString(), pmTxboxEDITold.Text.ToString(), 2))
             {
                 // The list is changed only after the database reports success, keeping it in step
                 // with the stored names.
-                pmCoboxTYPE1.Items.Remove(pmTxboxDEITold.Text.ToString());
+                pmCoboxTYPE1.Items.Remove(pmTxboxEDITold.Text.ToString());
                 pmCoboxTYPE1.Items.Add(pmTxBoxEDITName.Text.ToString());
                 DialogResult dl;
                 string Msg = "修改作業完成，您還要修改大分類項目嗎？";
@@ -252,7 +252,7 @@ namespace eltaNia
         }
 
 
-        private void pmTxboxDEITold_TextChanged(object sender, EventArgs e)
+        private void pmTxboxEDITold_TextChanged(object sender, EventArgs e)
         {
         }
 

@@ -219,7 +219,7 @@ public class ManageTests
 				App.Press(f, "pBTN_SETPWD");
 			};
 			App.Answer(f => set(f, "ab", "ab"), App.Click("OK"), f => set(f, "abc", "abd"), App.Click("OK"), f => set(f, "abc", "abc"), App.Click("OK"));
-			App.Call(main, "pMENU_PDW_Click");
+			App.Call(main, "pMENU_PWD_Click");
 			App.Done();
 			Assert.Equal(new[] { "密碼長度不足", "密碼不相同", "密碼設定完成" }, App.Messages);
 			Assert.Equal(new[] { "abc" }, App.Rows("select APPLoginPWD as r from APPsys"));
@@ -239,7 +239,7 @@ public class ManageTests
 				App.Press(f, "pBTN_CanclePWD");
 			};
 			App.Answer(f => cancel(f, "ABC"), App.Click("OK"), f => cancel(f, "abc"), App.Click("OK"));
-			App.Call(main, "pMENU_PDW_Click");
+			App.Call(main, "pMENU_PWD_Click");
 			App.Done();
 			Assert.True(cancelMode);
 			Assert.Equal(new[] { "密碼錯誤", "密碼設定完成" }, App.Messages);
