@@ -47,9 +47,9 @@ namespace eltaNia
 		internal bool onChange = false;
 
 
-		private bool pType2ItenReflash = false;
+		private bool pType2ItemRefresh = false;
 
-		private bool pInputItenReflash = false;
+		private bool pInputItemRefresh = false;
 
 		private bool FirstRunOK = false;
 
@@ -446,18 +446,18 @@ namespace eltaNia
 			
 			//重整類別選項
 			string pType2 = this.pCBOX_TYPE2.Text;
-			this.pType2ItenReflash = true;
-			// The query inside pmCMB_TYPE2reset runs only while pType2ItenReflash is true, so the
+			this.pType2ItemRefresh = true;
+			// The query inside pmCMB_TYPE2reset runs only while pType2ItemRefresh is true, so the
 			// flag is raised around this call and lowered after it.
 			this.pmCMB_TYPE2reset();
-			this.pType2ItenReflash = false;
+			this.pType2ItemRefresh = false;
 			// An edit keeps the entry's own subcategory, which the reset replaced by the first one.
 			if (this.onChangeType != 1) { this.pCBOX_TYPE2.Text = pType2; }
 
 			//重整常用說明
-			this.pInputItenReflash = true;
+			this.pInputItemRefresh = true;
 			this.pINPUTItemsreNew();
-			this.pType2ItenReflash = false;
+			this.pType2ItemRefresh = false;
 
 			// Until this is set, text changes in the category and subcategory boxes do not trigger
 			// database lookups, so filling them during load cannot start a chain of requeries.
@@ -530,7 +530,7 @@ namespace eltaNia
 		}
 
 		/// <summary>
-		/// Reloads the subcategory list for the category text, but only while pType2ItenReflash is
+		/// Reloads the subcategory list for the category text, but only while pType2ItemRefresh is
 		/// set.
 		/// </summary>
 		private void pmCMB_TYPE2reset()
@@ -541,7 +541,7 @@ namespace eltaNia
 			//用來設定「類型2」的第一個值
 			bool FirstRun =  true;
 		
-			if (this.pType2ItenReflash)
+			if (this.pType2ItemRefresh)
 			{
 				//清空「類型2」的所有選項
 				this.pCBOX_TYPE2.Items.Clear();
@@ -598,7 +598,7 @@ namespace eltaNia
 
 		/// <summary>
 		/// Reloads the quick notes from earlier entries with the same category and subcategory, but
-		/// only while pInputItenReflash is set. The query skips empty notes.
+		/// only while pInputItemRefresh is set. The query skips empty notes.
 		/// </summary>
 		private void pINPUTItemsreNew()
 		{
@@ -607,7 +607,7 @@ namespace eltaNia
 			SqlCeCommand pCMD;
 			SqlCeDataReader pRD;
 
-			if (this.pInputItenReflash)
+			if (this.pInputItemRefresh)
 			{
 				//清空「常用說明」的所有選項
 				this.pCBOX_INPUT.Items.Clear();
@@ -766,13 +766,13 @@ namespace eltaNia
 		private void pCBOX_TYPE2_GotFocus(object sender, System.EventArgs e)
 		{
 			//重整「常用說明」的選項
-			this.pInputItenReflash = true;
+			this.pInputItemRefresh = true;
 		}
 
 		private void pCBOX_TYPE2_LostFocus(object sender, System.EventArgs e)
 		{
 			//重整完畢解除鎖定
-			this.pType2ItenReflash = false;
+			this.pType2ItemRefresh = false;
 		}
 
 		/// <summary>
@@ -782,13 +782,13 @@ namespace eltaNia
 		private void pCBOX_TYPE1_GotFocus(object sender, System.EventArgs e)
 		{
 			//重整「類型2」的選項
-			this.pType2ItenReflash = true;
+			this.pType2ItemRefresh = true;
 		}
 
 		private void pCBOX_TYPE1_LostFocus(object sender, System.EventArgs e)
 		{
 			//重整完畢解除鎖定
-			this.pType2ItenReflash = false;
+			this.pType2ItemRefresh = false;
 		}
 
 		private void BTN_1_Click(object sender, System.EventArgs e)

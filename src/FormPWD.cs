@@ -22,7 +22,7 @@ namespace eltaNia
 		private System.Windows.Forms.Button pBTN_SETPWD;
 		private System.Windows.Forms.TextBox pTBOX_OldPWD;
 		private System.Windows.Forms.Label label3;
-		private System.Windows.Forms.Button pBTN_CanclePWD;
+		private System.Windows.Forms.Button pBTN_CancelPWD;
 		private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
 		/// <summary>
 		/// On a successful action this is overwritten with the outcome: false means a password was
@@ -78,7 +78,7 @@ namespace eltaNia
 			this.pBTN_SETPWD = new System.Windows.Forms.Button();
 			this.pTBOX_OldPWD = new System.Windows.Forms.TextBox();
 			this.label3 = new System.Windows.Forms.Label();
-			this.pBTN_CanclePWD = new System.Windows.Forms.Button();
+			this.pBTN_CancelPWD = new System.Windows.Forms.Button();
 			this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
 			this.SuspendLayout();
 			// 
@@ -152,15 +152,15 @@ namespace eltaNia
 			this.label3.Text = "原密碼";
 			this.label3.Visible = false;
 			// 
-			// pBTN_CanclePWD
+			// pBTN_CancelPWD
 			// 
-			this.pBTN_CanclePWD.Location = new System.Drawing.Point(106, 122);
-			this.pBTN_CanclePWD.Name = "pBTN_CanclePWD";
-			this.pBTN_CanclePWD.Size = new System.Drawing.Size(94, 22);
-			this.pBTN_CanclePWD.TabIndex = 9;
-			this.pBTN_CanclePWD.Text = "取消啟動密碼";
-			this.pBTN_CanclePWD.Visible = false;
-			this.pBTN_CanclePWD.Click += new System.EventHandler(this.pBTN_CanclePWD_Click);
+			this.pBTN_CancelPWD.Location = new System.Drawing.Point(106, 122);
+			this.pBTN_CancelPWD.Name = "pBTN_CancelPWD";
+			this.pBTN_CancelPWD.Size = new System.Drawing.Size(94, 22);
+			this.pBTN_CancelPWD.TabIndex = 9;
+			this.pBTN_CancelPWD.Text = "取消啟動密碼";
+			this.pBTN_CancelPWD.Visible = false;
+			this.pBTN_CancelPWD.Click += new System.EventHandler(this.pBTN_CancelPWD_Click);
 			// 
 			// FormPWD
 			// 
@@ -168,7 +168,7 @@ namespace eltaNia
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 268);
-			this.Controls.Add(this.pBTN_CanclePWD);
+			this.Controls.Add(this.pBTN_CancelPWD);
 			this.Controls.Add(this.pTBOX_OldPWD);
 			this.Controls.Add(this.label3);
 			this.Controls.Add(this.pBTN_SETPWD);
@@ -217,7 +217,7 @@ namespace eltaNia
             }
         }
 
-        private void pBTN_CanclePWD_Click(object sender, EventArgs e)
+        private void pBTN_CancelPWD_Click(object sender, EventArgs e)
         {
             // pmDBPWD must hold the stored password before the form is shown; the cancel succeeds
             // only on an exact, case-sensitive match.
@@ -242,7 +242,7 @@ namespace eltaNia
             if (pmCHANGEType)
             {
                 pTBOX_OldPWD.Visible = true;
-                pBTN_CanclePWD.Visible = true;
+                pBTN_CancelPWD.Visible = true;
                 label3.Visible = true;
 
 

@@ -25,7 +25,7 @@ namespace eltaNia
         private System.Windows.Forms.Button pBTN_CLOSE;
         private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
         private System.Windows.Forms.MenuItem pMENU_OK;
-        private System.Windows.Forms.MenuItem pMENU_Cancle;
+        private System.Windows.Forms.MenuItem pMENU_Cancel;
         internal System.Windows.Forms.ComboBox pCBOX_ACCOut;
         internal System.Windows.Forms.ComboBox pCBOX_ACCIn;
         private System.Windows.Forms.Button Btn_Bk;
@@ -75,7 +75,7 @@ namespace eltaNia
         private void InitializeComponent()
         {
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
-            this.pMENU_Cancle = new System.Windows.Forms.MenuItem();
+            this.pMENU_Cancel = new System.Windows.Forms.MenuItem();
             this.pMENU_OK = new System.Windows.Forms.MenuItem();
             this.pCBOX_DATE = new System.Windows.Forms.DateTimePicker();
             this.label1 = new System.Windows.Forms.Label();
@@ -105,13 +105,13 @@ namespace eltaNia
             // 
             // mainMenu1
             // 
-            this.mainMenu1.MenuItems.Add(this.pMENU_Cancle);
+            this.mainMenu1.MenuItems.Add(this.pMENU_Cancel);
             this.mainMenu1.MenuItems.Add(this.pMENU_OK);
             // 
-            // pMENU_Cancle
+            // pMENU_Cancel
             // 
-            this.pMENU_Cancle.Text = "取消";
-            this.pMENU_Cancle.Click += new System.EventHandler(this.pMENU_Cancle_Click);
+            this.pMENU_Cancel.Text = "取消";
+            this.pMENU_Cancel.Click += new System.EventHandler(this.pMENU_Cancel_Click);
             // 
             // pMENU_OK
             // 
@@ -481,7 +481,7 @@ namespace eltaNia
             CHK();
         }
 
-        private void pMENU_Cancle_Click(object sender, System.EventArgs e)
+        private void pMENU_Cancel_Click(object sender, System.EventArgs e)
         {
             Close();
         }

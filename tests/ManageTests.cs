@@ -236,7 +236,7 @@ public class ManageTests
 			{
 				cancelMode = C<TextBox>(f, "pTBOX_OldPWD").Visible && !C<TextBox>(f, "pTBOX_PWD").Visible;
 				C<TextBox>(f, "pTBOX_OldPWD").Text = old;
-				App.Press(f, "pBTN_CanclePWD");
+				App.Press(f, "pBTN_CancelPWD");
 			};
 			App.Answer(f => cancel(f, "ABC"), App.Click("OK"), f => cancel(f, "abc"), App.Click("OK"));
 			App.Call(main, "pMENU_PWD_Click");
