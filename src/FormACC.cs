@@ -178,12 +178,12 @@ namespace eltaNia
 					SqlCeCommand ceCMD = conn.CreateCommand();
 				
 					ceCMD.CommandText = "insert account (account) values (@acc)";
-					ceCMD.Parameters.Add(new SqlCeParameter("@acc", this.pTBox_ACC.Text.ToString()));
+					ceCMD.Parameters.Add(new SqlCeParameter("@acc", this.pTBox_ACC.Text));
 					ceCMD.ExecuteNonQuery();
 
 					// The list is updated only after the insert succeeds, so a rejected insert
 					// leaves the list unchanged.
-					this.pLIST_ACC.Items.Add(this.pTBox_ACC.Text.ToString());
+					this.pLIST_ACC.Items.Add(this.pTBox_ACC.Text);
 
 					onChange = true;
 					MessageBox.Show("新增成功");

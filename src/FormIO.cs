@@ -558,7 +558,7 @@ namespace eltaNia
 					pSQL = "SELECT DISTINCT amounttype2 FROM amounttype2 WHERE amounttype = @amounttype ORDER BY amounttype2 ;";
 
 					pCMD.CommandText = pSQL;
-					pCMD.Parameters.Add ("@amounttype", SqlDbType.NVarChar).Value = this.pCBOX_TYPE1.Text.ToString();
+					pCMD.Parameters.Add ("@amounttype", SqlDbType.NVarChar).Value = this.pCBOX_TYPE1.Text;
 
 					pRD = pCMD.ExecuteReader();
 
@@ -624,8 +624,8 @@ namespace eltaNia
 						" amount_type2 = @amount_type2 AND amount_memo <>'' ORDER BY amount_memo ;";
 
 					pCMD.CommandText = pSQL;
-					pCMD.Parameters.Add ("@amount_type", SqlDbType.NVarChar).Value = this.pCBOX_TYPE1.Text.ToString();
-					pCMD.Parameters.Add ("@amount_type2", SqlDbType.NVarChar).Value = this.pCBOX_TYPE2.Text.ToString();
+					pCMD.Parameters.Add ("@amount_type", SqlDbType.NVarChar).Value = this.pCBOX_TYPE1.Text;
+					pCMD.Parameters.Add ("@amount_type2", SqlDbType.NVarChar).Value = this.pCBOX_TYPE2.Text;
 
 					pRD = pCMD.ExecuteReader();
 
@@ -651,7 +651,7 @@ namespace eltaNia
 		{
 			// The chosen note is appended, not substituted, so "lunch" followed by "taxi" gives
 			// "lunchtaxi".
-			this.pTBOX_MEMO.Text = this.pTBOX_MEMO.Text + this.pCBOX_INPUT.Text.ToString();
+			this.pTBOX_MEMO.Text = this.pTBOX_MEMO.Text + this.pCBOX_INPUT.Text;
 		}
 
 		private void pBTN_NOW_Click(object sender, System.EventArgs e)
@@ -800,7 +800,7 @@ namespace eltaNia
 			{
 				// Appends a digit, so 12 becomes 12 * 10 + 3 = 123. Text that cannot be parsed,
 				// or an amount past the int range, resets the amount to 0.
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 1);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 1);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -820,7 +820,7 @@ namespace eltaNia
 			
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 2);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 2);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -835,7 +835,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 3);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 3);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -850,7 +850,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 4);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 4);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -866,7 +866,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 5);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 5);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -881,7 +881,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 6);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 6);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -896,7 +896,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 7);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 7);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -912,7 +912,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 8);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 8);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -927,7 +927,7 @@ namespace eltaNia
 
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 9);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 9);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -941,7 +941,7 @@ namespace eltaNia
 		{
 			try 
 			{
-				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) * 10+ 0);
+				int X = checked(Convert.ToInt32(this.pTBOX_AMONT.Text) * 10+ 0);
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 
@@ -957,7 +957,7 @@ namespace eltaNia
 			{
 				// Integer division drops the last digit, so 123 becomes 12 and a single digit
 				// becomes 0.
-				int X = Convert.ToInt32(  Convert.ToInt32(this.pTBOX_AMONT.Text.ToString()) / 10);
+				int X = Convert.ToInt32(this.pTBOX_AMONT.Text) / 10;
 				this.pTBOX_AMONT.Text = X.ToString();
 			} 
 			catch 

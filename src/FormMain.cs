@@ -1200,7 +1200,7 @@ namespace eltaNia
 				}
 				else
 				{
-					string pwd=fpwd.pTBOX_PWD.Text.ToString();
+					string pwd=fpwd.pTBOX_PWD.Text;
 					strSQL="UPDATE APPsys Set APPLoginPWD=@pwd  Where APPsysID = 1;";
 					cmd.Parameters.Add(new SqlCeParameter("@pwd",pwd));
 					pmPWD=pwd;
@@ -1311,7 +1311,7 @@ namespace eltaNia
 			if(oButtons2== System.Windows.Forms.DialogResult.Yes) 
 			{
 				// The ID comes from the hidden subitem 0. A value of 0 or less skips the delete.
-				int ID=Convert.ToInt32 ( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text.ToString());
+				int ID=Convert.ToInt32 ( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text);
 				if(ID>0)
 				{
 					bool deleted=false;
@@ -1320,7 +1320,7 @@ namespace eltaNia
 					{
 						cnn.Open();
 						SqlCeCommand cmd = cnn.CreateCommand();
-						cmd.CommandText = "Delete From amount Where amount_ID ="+pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text.ToString();
+						cmd.CommandText = "Delete From amount Where amount_ID ="+pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text;
 						cmd.ExecuteNonQuery();
 						deleted=true;
 					}
@@ -1473,7 +1473,7 @@ namespace eltaNia
 						}
 						CHK=true;
 						strSQL+=" amount_type = @type1";
-						cmd.Parameters.Add(new SqlCeParameter("@type1",pCBOX_TYPE1.Text.ToString()));
+						cmd.Parameters.Add(new SqlCeParameter("@type1",pCBOX_TYPE1.Text));
 					}
 					if(pCBOX_TYPE2.Text!="全部")
 					{
@@ -1483,7 +1483,7 @@ namespace eltaNia
 						}
 						CHK=true;
 						strSQL+=" amount_type2 = @type2";
-						cmd.Parameters.Add(new SqlCeParameter("@type2",pCBOX_TYPE2.Text.ToString()));
+						cmd.Parameters.Add(new SqlCeParameter("@type2",pCBOX_TYPE2.Text));
 					}
 					if(pCBOX_Acc.Text!="全部")
 					{
@@ -1492,7 +1492,7 @@ namespace eltaNia
 							strSQL+=" AND ";
 						}
 						strSQL+=" amount_account = @acc";
-						cmd.Parameters.Add(new SqlCeParameter("@acc",pCBOX_Acc.Text.ToString()));
+						cmd.Parameters.Add(new SqlCeParameter("@acc",pCBOX_Acc.Text));
 					}
 				}
 				//排列條件加入
@@ -1629,7 +1629,7 @@ namespace eltaNia
 			}
 			if(OpenTypeID==2)
 			{
-				DefaultText=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[6].Text.ToString();
+				DefaultText=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[6].Text;
 			}
 			NFO.pCBOX_ACC.Text=DefaultText;
 			found=0;
@@ -1648,14 +1648,14 @@ namespace eltaNia
 			}
 			if(OpenTypeID==2)
 			{
-				DefaultText=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[8].Text.ToString();
+				DefaultText=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[8].Text;
 			}
 			NFO.pCBOX_TYPE1.Text=DefaultText;
 			if(OpenTypeID==2)
 			{
-				NFO.pCBOX_TYPE2.Text=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[9].Text.ToString();
-				NFO.pTBOX_MEMO.Text=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[4].Text.ToString();
-				int money=Convert.ToInt32( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[5].Text.ToString());
+				NFO.pCBOX_TYPE2.Text=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[9].Text;
+				NFO.pTBOX_MEMO.Text=pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[4].Text;
+				int money=Convert.ToInt32( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[5].Text);
 				// The dialog takes a positive amount and a direction. Zero is treated as spending
 				// with amount 0.
 				if(money>0)
@@ -1669,8 +1669,8 @@ namespace eltaNia
 					NFO.IOamount=money;
 					NFO.pCBOX_IO.Text="支出";
 				}
-				NFO.pCBOX_TIME.Value=Convert.ToDateTime(pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[7].Text.ToString());
-				NFO.EditID=Convert.ToInt32 ( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text.ToString());
+				NFO.pCBOX_TIME.Value=Convert.ToDateTime(pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[7].Text);
+				NFO.EditID=Convert.ToInt32 ( pLIST_IO.Items[pLIST_IO.SelectedIndices[0]].SubItems[0].Text);
 			}
 			Cursor.Current=Cursors.Default;
 			NFO.ShowDialog();
@@ -1759,7 +1759,7 @@ namespace eltaNia
 				SqlCeDataReader dr;
 				string SQLSTR="SELECT DISTINCT amounttype2 FROM amounttype2 WHERE amounttype = @type1 ORDER BY amounttype2 ;";
 				cmd.CommandText = SQLSTR;
-				cmd.Parameters.Add(new SqlCeParameter("@type1",pCBOX_TYPE1.Text.ToString()));
+				cmd.Parameters.Add(new SqlCeParameter("@type1",pCBOX_TYPE1.Text));
 				dr=cmd.ExecuteReader();
 				while (dr.Read())
 					{

@@ -145,7 +145,7 @@ namespace eltaNia
         /// </summary>
         private void pmBtnADD_Click(object sender, EventArgs e)
         {
-            string pmTXBOXADD = pmTxboxADD.Text.ToString();
+            string pmTXBOXADD = pmTxboxADD.Text;
 
             if (ToDataBase(pmTXBOXADD, "", 1))
             {
@@ -198,7 +198,7 @@ namespace eltaNia
                 pmBtnDEL.Enabled = true;
                 // Whatever the combo shows becomes the rename source, including text typed by hand
                 // that matches no stored category.
-                pmTxboxEDITold.Text = pmCoboxTYPE1.Text.ToString();
+                pmTxboxEDITold.Text = pmCoboxTYPE1.Text;
 
             }
             else
@@ -228,12 +228,12 @@ namespace eltaNia
 
             pmPanel.Visible = false;
 
-            if (ToDataBase(pmTxBoxEDITName.Text.ToString(), pmTxboxEDITold.Text.ToString(), 2))
+            if (ToDataBase(pmTxBoxEDITName.Text, pmTxboxEDITold.Text, 2))
             {
                 // The list is changed only after the database reports success, keeping it in step
                 // with the stored names.
-                pmCoboxTYPE1.Items.Remove(pmTxboxEDITold.Text.ToString());
-                pmCoboxTYPE1.Items.Add(pmTxBoxEDITName.Text.ToString());
+                pmCoboxTYPE1.Items.Remove(pmTxboxEDITold.Text);
+                pmCoboxTYPE1.Items.Add(pmTxBoxEDITName.Text);
                 DialogResult dl;
                 string Msg = "修改作業完成，您還要修改大分類項目嗎？";
                 string strTitle = "修改完成";
@@ -276,7 +276,7 @@ namespace eltaNia
             dl = MessageBox.Show(Msg, strTitle, Btn, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (dl == DialogResult.Yes)
             {
-                string strName = pmCoboxTYPE1.Text.ToString();
+                string strName = pmCoboxTYPE1.Text;
 
                 // Uses the combo text as the key; a typed name that matches no row deletes nothing,
                 // and ToDataBase says so.

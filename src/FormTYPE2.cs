@@ -278,7 +278,7 @@ namespace eltaNia
 			string SQLstr ="";
 			string SQLstr2 ="";
 
-			string Amount_type = this.pmCoboxTYPE1.Text.ToString();
+			string Amount_type = this.pmCoboxTYPE1.Text;
 
 			SqlCeConnection conn = new SqlCeConnection(DBconnStr);
 
@@ -387,7 +387,7 @@ namespace eltaNia
 				string strSQL = "SELECT DISTINCT amounttype2 FROM amounttype2 WHERE amounttype = @type ORDER BY amounttype2 ;";
 				
 				ceCMD.CommandText = strSQL;
-				ceCMD.Parameters.Add(new SqlCeParameter("@type", this.pmCoboxTYPE1.Text.ToString()));
+				ceCMD.Parameters.Add(new SqlCeParameter("@type", this.pmCoboxTYPE1.Text));
 				reader = ceCMD.ExecuteReader();
 
 				while (reader.Read())
@@ -425,11 +425,11 @@ namespace eltaNia
 
 		private void pmBtnADD_Click(object sender, EventArgs e)
 		{
-			string Amount_type2 = this.pmTxboxADD.Text.ToString();
+			string Amount_type2 = this.pmTxboxADD.Text;
 
 			// ObjNameOld is passed the main category here, but an insert does not bind @old, so
 			// that value is never used.
-			if (ToDataBase(Amount_type2,this.pmCoboxTYPE1.Text.ToString(),1))
+			if (ToDataBase(Amount_type2,this.pmCoboxTYPE1.Text,1))
 			{
 				this.pmCoboxTYPE2.Items.Add(Amount_type2);
 				this.pmTxboxADD.Text = "";
@@ -443,7 +443,7 @@ namespace eltaNia
 		/// </summary>
 		private void pmCoboxTYPE2_TextChanged(object sender, EventArgs e)
 		{
-			this.pmTxboxEDITold.Text = this.pmCoboxTYPE2.Text.ToString();
+			this.pmTxboxEDITold.Text = this.pmCoboxTYPE2.Text;
 			if (this.pmCoboxTYPE2.Text.Length >0)
 			{
 				this.pmBtnDEL.Enabled = true;
@@ -476,8 +476,8 @@ namespace eltaNia
 
 		private void pmBtnEDIT2_Click(object sender, EventArgs e)
 		{
-			string strNew = this.pmTxBoxEDITName.Text.ToString();
-			string StrOld = this.pmTxboxEDITold.Text.ToString();
+			string strNew = this.pmTxBoxEDITName.Text;
+			string StrOld = this.pmTxboxEDITold.Text;
 
 			if (ToDataBase(strNew,StrOld,2))
 			{
@@ -498,7 +498,7 @@ namespace eltaNia
 			DialogResult Res = MessageBox.Show(Msg,strTitle,Btn,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1);
 			if (Res == DialogResult.Yes ) 
 			{
-				string strNew = this.pmCoboxTYPE2.Text.ToString();
+				string strNew = this.pmCoboxTYPE2.Text;
 				if (ToDataBase(strNew,"",3))
 				{
 					this.pmCoboxTYPE2.Items.Remove(strNew);

@@ -408,11 +408,11 @@ namespace eltaNia
 
                 cmd_Insert.CommandText = strSQL;
                 cmd_Insert.Parameters.Add(new SqlCeParameter("@amount_account", System.Data.SqlDbType.NVarChar));
-                cmd_Insert.Parameters["@amount_account"].Value = pCBOX_ACCOut.Text.ToString();
+                cmd_Insert.Parameters["@amount_account"].Value = pCBOX_ACCOut.Text;
                 cmd_Insert.Parameters.Add(new SqlCeParameter("@amount", System.Data.SqlDbType.Int));
                 // The outgoing row stores the amount as a negative number. For example, an entry
                 // of 500 is saved as -500 for the source account and +500 for the target.
-                cmd_Insert.Parameters["@amount"].Value = -Convert.ToInt32(pTBOX_AMONT.Text.ToString());
+                cmd_Insert.Parameters["@amount"].Value = -Convert.ToInt32(pTBOX_AMONT.Text);
                 cmd_Insert.Parameters.Add(new SqlCeParameter("@amount_date", System.Data.SqlDbType.DateTime));
                 // The date is parsed back from the picker's displayed text. Seconds are not in the
                 // custom format, so they are zero in the stored value.
@@ -424,9 +424,9 @@ namespace eltaNia
 
                 cmd_Insert2.CommandText = strSQL;
                 cmd_Insert2.Parameters.Add(new SqlCeParameter("@amount_account", System.Data.SqlDbType.NVarChar));
-                cmd_Insert2.Parameters["@amount_account"].Value = pCBOX_ACCIn.Text.ToString();
+                cmd_Insert2.Parameters["@amount_account"].Value = pCBOX_ACCIn.Text;
                 cmd_Insert2.Parameters.Add(new SqlCeParameter("@amount", System.Data.SqlDbType.Int));
-                cmd_Insert2.Parameters["@amount"].Value = Convert.ToInt32(pTBOX_AMONT.Text.ToString());
+                cmd_Insert2.Parameters["@amount"].Value = Convert.ToInt32(pTBOX_AMONT.Text);
                 cmd_Insert2.Parameters.Add(new SqlCeParameter("@amount_date", System.Data.SqlDbType.DateTime));
                 cmd_Insert2.Parameters["@amount_date"].Value = Convert.ToDateTime(pCBOX_DATE.Text);
                 cmd_Insert2.ExecuteNonQuery();
@@ -497,7 +497,7 @@ namespace eltaNia
             try 
             {
                 // Throws on empty or non-numeric text, which sends control to the catch block.
-                moneyin = Convert.ToInt32(pTBOX_AMONT.Text.ToString());
+                moneyin = Convert.ToInt32(pTBOX_AMONT.Text);
 
                 if (moneyin > 0 && pCBOX_ACCIn.Text != pCBOX_ACCOut.Text && pCBOX_ACCIn.Text.Length > 0)
                 {
@@ -546,7 +546,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 1);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 1);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -561,7 +561,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 2);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 2);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -575,7 +575,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 3);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 3);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -589,7 +589,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 4);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 4);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -603,7 +603,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 5);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 5);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -617,7 +617,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 6);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 6);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -631,7 +631,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 7);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 7);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -645,7 +645,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 8);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 8);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -659,7 +659,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10 + 9);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10 + 9);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -675,7 +675,7 @@ namespace eltaNia
         {
             try
             {
-                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) * 10);
+                int k = checked(Convert.ToInt32(pTBOX_AMONT.Text) * 10);
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
@@ -693,7 +693,7 @@ namespace eltaNia
             inputPanel1.Enabled = false;
             try
             {
-                int k = Convert.ToInt32(Convert.ToInt32(pTBOX_AMONT.Text.ToString()) / 10);
+                int k = Convert.ToInt32(pTBOX_AMONT.Text) / 10;
                 pTBOX_AMONT.Text = k.ToString();
             }
             catch
